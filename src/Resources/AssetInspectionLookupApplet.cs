@@ -172,9 +172,9 @@ namespace Welririx.Resources
             // here are passed to the base.
             DBOperativeCollection ocTest = new DBOperativeCollection();
             int m_InspectionNumber = Converter.CastToInt(GetControlValContaining("SearchEdit_ebInspectionNumber"));
-            // Only numbers above 1 add a filter, so 0 and 1 search with no inspection-number
-            // criterion.
-            if (m_InspectionNumber > 1)
+            // Only numbers above 0 add a filter, as in InitialLoad, so 0 searches with no
+            // inspection-number criterion.
+            if (m_InspectionNumber > 0)
             {
                 ocTest.Add(new IDOperativeByCommonID("AssetManagement",
                     "AssetInspection.InspectionNumber", ComparisonOperator.Like, m_InspectionNumber));

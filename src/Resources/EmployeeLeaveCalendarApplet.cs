@@ -67,10 +67,9 @@ namespace Welririx.Resources
 
                 if (res.IsSuccess && oEmployeeSchedules.Count > 0)
                 {
-                    // The end day is excluded when EndRange is the later bound. For example, with
-                    // a range of the 1st to the 31st, items are added for the 1st to the 30th
-                    // only.
-                    for (DateTime dt = oItems.BeginRange; dt < oItems.EndRange; dt = dt.AddDays(1))
+                    // The end day is included, as the query reaches 23:59:59 of it. For example,
+                    // with a range of the 1st to the 31st, items are added for the 1st to the 31st.
+                    for (DateTime dt = oItems.BeginRange; dt.Date <= oItems.EndRange.Date; dt = dt.AddDays(1))
                     {
                         int count = 0;
                         foreach (IEmployeeSchedule es in oEmployeeSchedules)
@@ -109,7 +108,7 @@ namespace Welririx.Resources
 
                     if (res.IsSuccess && oEmployeeSchedules.Count > 0)
                     {
-                        for (DateTime dt = oItems.BeginRange; dt < oItems.EndRange; dt = dt.AddDays(1))
+                        for (DateTime dt = oItems.BeginRange; dt.Date <= oItems.EndRange.Date; dt = dt.AddDays(1))
                         {
                             int count = 0;
                             foreach (IEmployeeSchedule es in oEmployeeSchedules)

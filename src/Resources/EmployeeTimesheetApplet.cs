@@ -481,23 +481,22 @@ namespace Welririx.Resources
             String strSection = GetControlValueContaining(m_EditBox_Section) as String;
 
             DateTime dtChargeDateFrom;
-            // A From or To date that does not parse becomes DateTime.MaxValue rather than being
-            // dropped from the search.
+            // A From or To date that does not parse becomes the empty date (year 1), so that end
+            // of the range is dropped from the search.
             if (!DateTime.TryParse(GetControlValueContaining(m_EditBox_ChargeDateFrom).ToString(), out dtChargeDateFrom))
             {
-                dtChargeDateFrom = DateTime.MaxValue;
+                dtChargeDateFrom = NullDefault.DateTimeDefault;
             }
             DateTime dtChargeDateTo;
             if (!DateTime.TryParse(GetControlValueContaining(m_EditBox_ChargeDateTo).ToString(), out dtChargeDateTo))
             {
-                dtChargeDateTo = DateTime.MaxValue;
+                dtChargeDateTo = NullDefault.DateTimeDefault;
             }
             // new DateTime(1, 1, 1) is treated as the empty date; SearchAssetInspectionLaborCost
             // uses the same value to leave a date filter out.
             DateTime dtYear1AD = new DateTime(1, 1, 1);
             // A To date entered without a time is pushed to 23:59:59 of that day, so records
-            // charged during that day still match. MaxValue is left alone because its time of day
-            // is not midnight.
+            // charged during that day still match. The empty date is left alone.
             if ((dtChargeDateTo != dtYear1AD) && (dtChargeDateTo.TimeOfDay == dtYear1AD.TimeOfDay))
             {
                 dtChargeDateTo = new DateTime(dtChargeDateTo.Year, dtChargeDateTo.Month, dtChargeDateTo.Day, 23, 59, 59);
@@ -2652,8 +2651,8 @@ namespace Welririx.Resources
                     oColWhere.Add(new IDOperativeByCommonID(sFamily, sComponent + ".Employee.Section.Code", eCompareOp, sSection));
                 }
 
-                // The empty date (year 1) leaves that end of the range unfiltered. An unparsed
-                // date arrives as MaxValue and is applied as a filter.
+                // The empty date (year 1) leaves that end of the range unfiltered; an unparsed
+                // date arrives as the empty date too.
                 if (dtChargeDateFrom != DTempty)
                 {
                     oColWhere.Add(new IDOperativeByCommonID(sFamily, sComponent + ".ChargeDateTime", ComparisonOperator.GreaterThanEqualTo, dtChargeDateFrom));
