@@ -18,7 +18,8 @@ namespace LeaveCalendar
             int db = rest.IndexOf("--database");
             if (db >= 0)
             {
-                SqliteProvider.DatabasePath = rest[db + 1];
+                SqliteProvider.DatabasePath = System.IO.Path.GetFullPath(rest[db + 1]);
+                SqliteProvider.SchemaPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(SqliteProvider.DatabasePath), "schema.sql");
                 rest.RemoveRange(db, 2);
             }
             if (rest.Count < 3)

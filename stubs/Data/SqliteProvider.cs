@@ -39,15 +39,16 @@ namespace Welririx.Core.Data
         /// <summary>The provider everyone shares.</summary>
         public static SqliteProvider Shared { get { return s_Shared; } }
 
-        /// <summary>Full path of the database file. Default: AppSettings["DatabaseFile"]
-        /// (else App_Data/timesheet.db) against the site root.</summary>
+        /// <summary>Full path of the database file. Default: the TIMESHEET_DATABASE environment
+        /// variable, else AppSettings["DatabaseFile"] (else App_Data/timesheet.db) against the site root.</summary>
         public static string DatabasePath
         {
             get
             {
                 if (s_DatabasePath == null)
                 {
-                    string sFile = ConfigurationManager.AppSettings["DatabaseFile"];
+                    string sFile = Environment.GetEnvironmentVariable("TIMESHEET_DATABASE");
+                    if (string.IsNullOrEmpty(sFile)) sFile = ConfigurationManager.AppSettings["DatabaseFile"];
                     if (string.IsNullOrEmpty(sFile)) sFile = Path.Combine("App_Data", "timesheet.db");
                     s_DatabasePath = Path.GetFullPath(Path.Combine(RootDirectory, sFile));
                 }
@@ -57,10 +58,10 @@ namespace Welririx.Core.Data
         }
 
         /// <summary>Full path of the schema script run when the database file is created.
-        /// Default: schema.sql beside the database file.</summary>
+        /// Default: App_Data/schema.sql under the site root.</summary>
         public static string SchemaPath
         {
-            get { return s_SchemaPath ?? Path.Combine(Path.GetDirectoryName(DatabasePath), "schema.sql"); }
+            get { return s_SchemaPath ?? Path.Combine(RootDirectory, "App_Data", "schema.sql"); }
             set { s_SchemaPath = value; }
         }
 
