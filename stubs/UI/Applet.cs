@@ -440,7 +440,7 @@ namespace Welririx.UI.Web
             if (r.IsSuccess)
             {
                 SaveStateValue(StatePrefix + "pending:" + childId, new PendingCall(callback, VContext.SourceID));
-                r += p.AddCommand(new CmdOpenDialog(p.ResolveUrl("~/AppletDialog.axd") + "?applet=" + Uri.EscapeDataString(childId), 640, 420, ""));
+                r += p.AddCommand(new CmdOpenDialog(p.ResolveUrl("~/AppletDialog.axd") + "?applet=" + Uri.EscapeDataString(childId), 640, 420, "Lookup"));
             }
             return r;
         }

@@ -332,7 +332,7 @@ namespace Welririx.UI.Web.Controls
                 PrepareTree(view, child);
                 ApplyPersisted(view);
             }
-            if (isNew) r += child.CallInitialLoad();
+            if (isNew || !m_IsPost) r += child.CallInitialLoad();
             ShowError(r);
         }
 
