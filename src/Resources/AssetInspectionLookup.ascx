@@ -7,7 +7,7 @@
     <tr><td>Inspection number</td><td><wx:EditBox ID="SearchEdit_ebInspectionNumber" runat="server" /></td></tr>
 </table>
 <div>
-    <wx:Button ID="btnSearch" runat="server" Text="Search" Handler="Search" />
+    <wx:Button ID="btnSearch" runat="server" Text="Search" Handler="OnSearch" />
     <wx:Button ID="btnClear" runat="server" Text="Clear" Handler="ClearForm" />
 </div>
 <wx:Grid ID="gdAssetInspectionLookup" runat="server" SearchFamily="AssetManagement"
