@@ -118,7 +118,7 @@ namespace Welririx.Tests
         /// <summary>The page shown in the dialog that this page opened.</summary>
         public Browser Dialog()
         {
-            var m = Regex.Match(Html, "<iframe[^>]*src=\"([^\"]+)\"");
+            var m = Regex.Match(Html, "<iframe id=\"wxDialogFrame\"[^>]*src=\"([^\"]+)\"");
             Assert.True(m.Success, "no dialog is open");
             string src = WebUtility.HtmlDecode(m.Groups[1].Value);
             return new Browser(this, new Uri(new Uri(Url), src).ToString());
@@ -169,20 +169,50 @@ namespace Welririx.Tests
 
         public string ClientIdOf(string id)
         {
-            return m_Names.Keys.Where(k => k == id || k.EndsWith("_" + id)).OrderBy(k => k.Length).First();
+            var ids = Regex.Matches(Html, "id=\"([^\"]+)\"").Cast<Match>().Select(m => m.Groups[1].Value);
+            return ids.Where(k => k == id || k.EndsWith("_" + id)).OrderBy(k => k.Length).First();
+        }
+
+        /// <summary>Clicks a tab of the tab pane.</summary>
+        public Browser Tab(string tabId) { return Post("", "tpEmployeeTimesheet", tabId); }
+
+        /// <summary>What the dialog's answer asks its opener to do, done on the opener.</summary>
+        public Browser Done(Browser opener)
+        {
+            var m = Regex.Match(Html, "wxDialogDone\\('([^']*)','([^']*)'\\)");
+            Assert.True(m.Success, "the dialog did not close");
+            return opener.Post(m.Groups[1].Value, "", "", "", m.Groups[2].Value);
+        }
+
+        /// <summary>The text shown beside a control, or in the message box.</summary>
+        public string Message(string id = null)
+        {
+            var m = id == null ? Regex.Match(Html, "class=\"wx-msgtext\">([^<]*)<")
+                : Regex.Match(Html, "id=\"" + Regex.Escape(ClientIdOf(id)) + "\"[^>]*>(?:(?!</td>|<input|<textarea|<select).)*?<span class=\"wx-msg\">([^<]*)<", RegexOptions.Singleline);
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+        }
+
+        /// <summary>The cells of a grid's rows.</summary>
+        public List<string[]> Rows(string gridId)
+        {
+            var grid = Regex.Match(Html, "<table[^>]*id=\"" + Regex.Escape(ClientIdOf(gridId)) + "\".*?</table>", RegexOptions.Singleline);
+            return Regex.Matches(grid.Value, "<tr class=\"wx-row\".*?</tr>", RegexOptions.Singleline).Cast<Match>()
+                .Select(r => Regex.Matches(r.Value, "<td>(.*?)</td>", RegexOptions.Singleline).Cast<Match>()
+                    .Select(c => WebUtility.HtmlDecode(Regex.Replace(c.Groups[1].Value, "<[^>]*>", ""))).ToArray()).ToList();
         }
 
         public string Value(string id) { return Form[NameOf(id)]; }
         public Browser Set(string id, string value) { Form[NameOf(id)] = value; return this; }
 
-        /// <summary>Raises an applet handler as the page's script does.</summary>
-        public Browser Post(string handler, string source = "", string args = "", string deleted = "")
+        /// <summary>Raises an applet handler as the page's script does; source is a control ID.</summary>
+        public Browser Post(string handler, string source = "", string args = "", string deleted = "", string child = "")
         {
             var fields = new Dictionary<string, string>(Form);
             fields["__WXHANDLER"] = handler;
-            fields["__WXSOURCE"] = source;
+            fields["__WXSOURCE"] = source == "" ? "" : ClientIdOf(source);
             fields["__WXARGS"] = args;
             fields["__WXDELETED"] = deleted;
+            fields["__WXCHILD"] = child;
             Read(m_Client.PostAsync(Url, new FormUrlEncodedContent(fields)).Result);
             return this;
         }
