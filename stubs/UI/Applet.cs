@@ -725,9 +725,8 @@ namespace Welririx.Search
 
             CDBSchema schema = null;
             SchemaLoader loader = ServerApplication.GetSchemaLoader(CurrentUser.GetProvider());
-            r = loader.GenerateSchemaByCommonID(family, cols[0], ref schema);
-            for (int i = 1; i < cols.Length && r.IsSuccess; i++)
-                r += loader.AddToSchemaByCommonID(family, cols[i], ref schema);
+            // The schema starts at the columns' table; the data source joins the paths they name.
+            r = loader.GenerateSchemaByCommonID(family, cols[0].Split('.')[0], ref schema);
             DataSetPager ds = null;
             if (r.IsSuccess)
             {
