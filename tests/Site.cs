@@ -20,6 +20,7 @@ namespace Welririx.Tests
     {
         private readonly Process m_Process;
         public string BaseUrl { get; private set; }
+        public string DatabaseFile { get; private set; }
 
         public SiteFixture()
         {
@@ -27,6 +28,7 @@ namespace Welririx.Tests
             int port = FreePort();
             string db = Path.Combine(Path.GetTempPath(), "timesheet-test-" + port + ".db");
             File.Delete(db);
+            DatabaseFile = db;
             var psi = new ProcessStartInfo("bash", "\"" + Path.Combine(root, "start") + "\"")
             {
                 UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
@@ -51,6 +53,22 @@ namespace Welririx.Tests
                     if (DateTime.Now > deadline) throw new Exception("the site did not start");
                     Thread.Sleep(500);
                 }
+            }
+        }
+
+        /// <summary>The rows of a query on the site's database, each as text joined by spaces.</summary>
+        public string[] Query(string sql)
+        {
+            using (var c = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + DatabaseFile))
+            {
+                c.Open();
+                var cmd = c.CreateCommand();
+                cmd.CommandText = sql;
+                var rows = new List<string>();
+                using (var r = cmd.ExecuteReader())
+                    while (r.Read())
+                        rows.Add(string.Join(" ", Enumerable.Range(0, r.FieldCount).Select(i => Convert.ToString(r.GetValue(i), System.Globalization.CultureInfo.InvariantCulture))));
+                return rows.ToArray();
             }
         }
 
