@@ -331,6 +331,8 @@ namespace Welririx.UI.Web.Controls
         public string DeleteHandler { get; set; }
         public string SearchFamily { get; set; }
         public string SearchColumns { get; set; }
+        /// <summary>Title shown above the rows; it goes with the grid when the grid is removed.</summary>
+        public string Caption { get; set; }
 
         /// <summary>The grid's state, kept in the owning applet's state by decorated name.</summary>
         public GridState State
@@ -356,13 +358,14 @@ namespace Welririx.UI.Web.Controls
             bool lookup = owner != null && owner.IsLookup;
             DataTable t = State.Table;
             w.Write("<table id=\"" + Html.E(id) + "\"" + Html.Attrs(this, "wx-grid") + ">");
+            if (!string.IsNullOrEmpty(Caption)) w.Write("<caption>" + Html.E(Caption) + "</caption>");
             if (t != null)
             {
                 w.Write("<tr>");
                 foreach (DataColumn c in t.Columns)
                 {
                     string n = c.ColumnName;
-                    w.Write("<th>" + Html.E(n.Substring(n.LastIndexOf('.') + 1)) + "</th>");
+                    w.Write("<th>" + Html.E(n.Substring(n.IndexOf('.') + 1)) + "</th>");
                 }
                 if (!string.IsNullOrEmpty(DeleteHandler)) w.Write("<th></th>");
                 w.Write("</tr>");

@@ -588,6 +588,7 @@ namespace Welririx.UI.Web.Controls
 .wx-grid{border-collapse:collapse;margin:6px 0}
 .wx-grid th,.wx-grid td{border:1px solid #bbc;padding:2px 6px;font-size:90%}
 .wx-grid th{background:#e8ecf2}
+.wx-grid caption{text-align:left;font-weight:bold;padding:6px 0 2px}
 .wx-grid tr.wx-row{cursor:pointer}
 .wx-grid tr.wx-row:hover{background:#fff6d0}
 .wx-msg{color:#b00;margin-left:4px;font-size:90%}
