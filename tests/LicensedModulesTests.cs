@@ -92,7 +92,7 @@ namespace Welririx.Tests
         {
             Browser b = Open("tpAssetInspectionLaborCost");
             // No asset type family is licensed: the dropdown holds only its blank entry.
-            Assert.Equal(1, System.Text.RegularExpressions.Regex.Matches(b.Html, "<option").Count);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(b.Html, "<option").Cast<System.Text.RegularExpressions.Match>());
             b.Set("ebInspectionLaborCostEmployeeID", "E300").Set("ebInspectionLaborCostChargeDateFrom", "2045-03-01")
                 .Set("ebInspectionLaborCostHoursWorked", "12").Set("ebInspectionLaborCostPayType", "REG");
             b.Post("AddAssetInspectionLaborCost", "ebEmployeeOtherButtonAddSelected");

@@ -57,13 +57,14 @@ namespace Welririx.Tests
         }
 
         /// <summary>The rows of a query on the site's database, each as text joined by spaces.</summary>
-        public string[] Query(string sql)
+        public string[] Query(string sql, params object[] values)
         {
             using (var c = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + DatabaseFile))
             {
                 c.Open();
                 var cmd = c.CreateCommand();
                 cmd.CommandText = sql;
+                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
                 var rows = new List<string>();
                 using (var r = cmd.ExecuteReader())
                     while (r.Read())

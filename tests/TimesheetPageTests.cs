@@ -74,9 +74,23 @@ namespace Welririx.Tests
             AddOther(b, "E100", "2031-03-04", "2031-03-04", "2.5");
             b.Tab("tpSummary");
             Search(b, "E100", "2031-03-01", "2031-03-31");
-            Assert.Equal(new[] { "8" }, Column(b, "gdEmployeeLeaveLaborUsageSummary", 5));
+            Assert.Equal(new[] { "E100 Alice Moreno 8" }, b.Rows("gdEmployeeLeaveLaborUsageSummary").Select(r => r[1] + " " + r[2] + " " + r[5]).ToArray());
             Assert.Equal(new[] { "2.5" }, Column(b, "gdEmployeeOtherLaborUsageSummary", 5));
             Assert.Equal("10.5", b.Value("ebTotalHours"));
+        }
+
+        [Fact]
+        public void TotalHoursCountEveryPageOfTheResult()
+        {
+            // More rows than a page (PageSize 50 in Web.config): the grid shows one page, the
+            // total is summed in the database.
+            m_Site.Query("INSERT INTO Employee (EmployeeID) VALUES ('E900')");
+            for (int day = 1; day <= 60; day++)
+                m_Site.Query("INSERT INTO EmployeeLeave (EmployeeKey, LeaveDateTime, LeaveHours) SELECT EmployeeKey, @p0, 1.5 FROM Employee WHERE EmployeeID = 'E900'",
+                    new System.DateTime(2046, 1, 1).AddDays(day).ToString("yyyy-MM-dd HH:mm:ss"));
+            Browser b = Search(Open(), "E900", "", "");
+            Assert.Equal(50, b.Rows("gdEmployeeLeaveLaborUsageSummary").Count);
+            Assert.Equal("90", b.Value("ebTotalHours"));
         }
 
         [Fact]
