@@ -124,8 +124,7 @@ namespace Welririx.Core.Business
             {
                 foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
                 {
-                    Type found = null;
-                    try { found = a.GetType(m, false); } catch { }
+                    Type found = a.GetType(m, false);
                     if (found != null && !found.IsAbstract && typeof(IComponent).IsAssignableFrom(found)) return found;
                 }
                 return null;

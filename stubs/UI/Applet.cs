@@ -321,12 +321,7 @@ namespace Welririx.UI.Web
                 }
                 if (empty)
                 {
-                    if (msg == null)
-                    {
-                        try { msg = LoadLocalString("RequiredField"); }
-                        catch (Exception) { msg = "RequiredField"; }
-                    }
-                    if (msg == "RequiredField") msg = "Required field";
+                    if (msg == null) msg = LoadLocalString("RequiredField");
                     SetValidationMessage(c.ClientID, msg);
                     ok = false;
                 }
@@ -551,12 +546,8 @@ namespace Welririx.UI.Web
             IComponent comp = CompList.GetByID(segs[0]);
             if (comp != null)
             {
-                try
-                {
-                    object part = comp.GetProperty(string.Join(".", segs, 1, segs.Length - 2));
-                    if (part is Component) table = part.GetType().Name;
-                }
-                catch (Exception) { }
+                object part = comp.GetProperty(string.Join(".", segs, 1, segs.Length - 2));
+                if (part is Component) table = part.GetType().Name;
             }
             return CallChildApplet(typeof(CodeLookupApplet).FullName, new EventDelegate(SystemPopupSearchClosed), table);
         }

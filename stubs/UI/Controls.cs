@@ -472,16 +472,12 @@ namespace Welririx.UI.Web.Controls
             m_TypeCode = new EditBox { ID = ID + "typecodeEB" };
             m_TypeCode.Width = System.Web.UI.WebControls.Unit.Pixel(40);
             m_Ddl.AddItem(new DropDownItem(" ", NullValue, ""));
-            try
-            {
-                Welririx.AssetManagement.IAssetTypeCollection types =
-                    Welririx.Core.Business.Component.NewComponent("Welririx.AssetManagement.AssetTypeCollection", AppletStore.CurrentUser)
-                    as Welririx.AssetManagement.IAssetTypeCollection;
-                if (types != null && types.Load().IsSuccess)
-                    foreach (Welririx.AssetManagement.IAssetType t in types)
-                        m_Ddl.AddItem(new DropDownItem(t.Description, t.AssetType.ToString(CultureInfo.InvariantCulture), ""));
-            }
-            catch (Exception) { }
+            Welririx.AssetManagement.IAssetTypeCollection types =
+                Welririx.Core.Business.Component.NewComponent("Welririx.AssetManagement.AssetTypeCollection", AppletStore.CurrentUser)
+                as Welririx.AssetManagement.IAssetTypeCollection;
+            if (types != null && types.Load().IsSuccess)
+                foreach (Welririx.AssetManagement.IAssetType t in types)
+                    m_Ddl.AddItem(new DropDownItem(t.Description, t.AssetType.ToString(CultureInfo.InvariantCulture), ""));
             Controls.Add(m_Ddl);
             Controls.Add(m_TypeCode);
         }

@@ -76,7 +76,7 @@ namespace Welririx.UI.Web
                 if (!m_Types.TryGetValue(moniker ?? "", out t))
                 {
                     t = AppDomain.CurrentDomain.GetAssemblies()
-                        .Select(a => { try { return a.GetType(moniker, false); } catch (Exception) { return null; } })
+                        .Select(a => a.GetType(moniker, false))
                         .FirstOrDefault(x => x != null);
                     if (t != null) m_Types[moniker] = t;
                 }
@@ -242,29 +242,21 @@ namespace Welririx.UI.Web.Controls
             BuildView(applet);
             applet.Attach(this, ViewRoot);
 
-            try
+            if (isNew)
             {
-                if (isNew)
-                {
-                    r += applet.CallSetDefaultValues();
-                    r += applet.InitView();
-                }
-                else
-                {
-                    r += applet.CallRetrieveStateSettings();
-                }
-                PrepareTree(ViewRoot, applet);
-                ApplyPersisted(ViewRoot);
-                if (!m_IsPost)
-                {
-                    FillControlValues();
-                    r += applet.CallInitialLoad();
-                }
+                r += applet.CallSetDefaultValues();
+                r += applet.InitView();
             }
-            catch (Exception ex)
+            else
             {
-                Console.Error.WriteLine(ex);
-                r = Result.Error(ex.Message);
+                r += applet.CallRetrieveStateSettings();
+            }
+            PrepareTree(ViewRoot, applet);
+            ApplyPersisted(ViewRoot);
+            if (!m_IsPost)
+            {
+                FillControlValues();
+                r += applet.CallInitialLoad();
             }
             ShowError(r);
         }
@@ -404,17 +396,7 @@ namespace Welririx.UI.Web.Controls
         {
             base.OnLoadComplete(e);
             if (Applet == null || !m_IsPost) return;
-            Result r = Result.Success;
-            try
-            {
-                r = ProcessPost();
-            }
-            catch (Exception ex)
-            {
-                Console.Error.WriteLine(ex);
-                r = Result.Error(ex.Message);
-            }
-            ShowError(r);
+            ShowError(ProcessPost());
         }
 
         private Result ProcessPost()
@@ -526,10 +508,7 @@ namespace Welririx.UI.Web.Controls
                 if (c == null) continue;
                 System.Reflection.PropertyInfo pi = c.GetType().GetProperty(cmd.Attribute);
                 if (pi != null && pi.CanWrite)
-                {
-                    try { pi.SetValue(c, Converter.ConvertTo(cmd.Value, pi.PropertyType), null); }
-                    catch (Exception) { }
-                }
+                    pi.SetValue(c, Converter.ConvertTo(cmd.Value, pi.PropertyType), null);
             }
         }
 
@@ -553,23 +532,18 @@ namespace Welririx.UI.Web.Controls
                         string bind = ControlWalk.GetBind(c);
                         if (string.IsNullOrEmpty(bind)) continue;
                         object v;
-                        try
+                        if (a.BindFromComponent(bind, out v))
                         {
-                            if (a.BindFromComponent(bind, out v))
-                            {
-                                bool empty = v == null || (v is int && (int)v == 0) || (v is double && (double)v == 0) || (v is long && (long)v == 0);
-                                if (c is EditBox) ((EditBox)c).Text = empty ? "" : Html.Format(v);
-                                else if (c is DropDownBox && !empty) ((DropDownBox)c).SelectValue(Converter.CastToString(v));
-                            }
+                            bool empty = v == null || (v is int && (int)v == 0) || (v is double && (double)v == 0) || (v is long && (long)v == 0);
+                            if (c is EditBox) ((EditBox)c).Text = empty ? "" : Html.Format(v);
+                            else if (c is DropDownBox && !empty) ((DropDownBox)c).SelectValue(Converter.CastToString(v));
                         }
-                        catch (Exception ex) { Console.Error.WriteLine("Bind " + bind + ": " + ex.Message); }
                     }
                 }
                 SavePersisted();
                 foreach (VisualApplet a in m_Applets)
                 {
-                    try { a.CallSaveStateSettings(false); }
-                    catch (Exception ex) { Console.Error.WriteLine(ex); }
+                    a.CallSaveStateSettings(false);
                     AppletStore.Put(a);
                 }
                 RegisterClientParts();
