@@ -185,6 +185,21 @@ namespace Welririx.Tests
         }
 
         [Fact]
+        public void BudgetNumbersAreCheckedSavedAndClearedOnTabChange()
+        {
+            Browser b = Dates(Open(), "2047-01-01", "2047-12-31").Tab("tpEmployeeLeave");
+            b.Set("uccLeaveSource_v_ebBudgetNumber", "B-9999");
+            AddLeave(b, "E100", "2047-02-01", "2047-02-01", "8");
+            Assert.Equal("Unknown budget number", b.Message("uccLeaveSource_v_ebBudgetNumber"));
+            Assert.Empty(b.Rows("gdEmployeeLeaveLaborUsage"));
+            b.Set("uccLeaveSource_v_ebBudgetNumber", "B-1000").Set("uccLeaveDest_v_ebBudgetNumber", "b-2000");
+            AddLeave(b, "E100", "2047-02-01", "2047-02-01", "8");
+            Assert.Equal(new[] { "B-1000 B-2000" }, b.Rows("gdEmployeeLeaveLaborUsage").Select(r => r[9] + " " + r[10]).ToArray());
+            b.Tab("tpSummary").Tab("tpEmployeeLeave");
+            Assert.Equal("", b.Value("uccLeaveSource_v_ebBudgetNumber"));
+        }
+
+        [Fact]
         public void J6_EditLeaveInTheDialogThenUpdateOrCancel()
         {
             Browser b = Dates(Open(), "2037-01-01", "2037-12-31");
