@@ -37,6 +37,11 @@ namespace Welririx.Tests
         public void J11_WorkOrderLaborLookupsTaskCheckAddEditUpdateDelete()
         {
             Browser b = Open("tpWorkOrder");
+            // The task lookup needs a work order with an activity (definition key above 1).
+            b.Set("ebWorkOrderNumber", "1003").Post("TaskPopup", "ebTask");
+            Assert.Equal("The work order has no activity, so it has no tasks.", b.Message("ebWorkOrderNumber"));
+            b.Set("ebWorkOrderNumber", "9999").Post("TaskPopup", "ebTask");
+            Assert.Equal("Enter a valid work order number first.", b.Message("ebWorkOrderNumber"));
             Pick(b.Post("OnWorkOrderPopup", "ebWorkOrderNumber"), "1002");
             Assert.Equal("1002", b.Value("ebWorkOrderNumber"));
             // The task lookup offers the tasks of the work order's activity; column 1 is the code.

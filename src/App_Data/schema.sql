@@ -148,19 +148,22 @@ INSERT OR IGNORE INTO LaborType ("Key", Code, Description) VALUES
     (1, 'ADM', 'Administration'), (2, 'TRN', 'Training');
 INSERT OR IGNORE INTO BudgetNumber ("Key", Code, Description) VALUES
     (1, 'B-1000', 'Operations'), (2, 'B-2000', 'Capital Projects');
+-- Activity definition 1 is "no activity", as the timesheet's task lookup takes it.
 INSERT OR IGNORE INTO ActivityDefinition (ActivityDefinitionKey, Code, Description) VALUES
-    (1, 'PAVE', 'Pavement Repair'), (2, 'MOW', 'Mowing');
-INSERT OR IGNORE INTO Activity (ActivityKey, ActivityDefinitionKey) VALUES (1, 1), (2, 2);
+    (1, 'NONE', 'No activity'), (2, 'PAVE', 'Pavement Repair'), (3, 'MOW', 'Mowing');
+INSERT OR IGNORE INTO Activity (ActivityKey, ActivityDefinitionKey) VALUES (1, 1), (2, 2), (3, 3);
 INSERT OR IGNORE INTO WorkOrder (WorkOrderKey, WorkOrderNumber, Description, ActivityKey) VALUES
-    (1, 1001, 'Patch potholes on Main Street', 1), (2, 1002, 'Mow Riverside Park', 2);
+    (1, 1001, 'Patch potholes on Main Street', 2), (2, 1002, 'Mow Riverside Park', 3),
+    (3, 1003, 'General yard upkeep', 1);
 INSERT OR IGNORE INTO TaskDefinition (TaskDefinitionKey, Code, Description, ActivityDefinitionKey) VALUES
-    (1, 'CUT', 'Cut and remove pavement', 1), (2, 'FILL', 'Fill and compact', 1),
-    (3, 'MOW', 'Mow turf', 2), (4, 'TRIM', 'Trim edges', 2);
+    (1, 'CUT', 'Cut and remove pavement', 2), (2, 'FILL', 'Fill and compact', 2),
+    (3, 'MOW', 'Mow turf', 3), (4, 'TRIM', 'Trim edges', 3);
 INSERT OR IGNORE INTO ServiceRequest (ServiceRequestKey, RequestNumber, Description) VALUES
     (1, 5001, 'Streetlight out on Elm Avenue'), (2, 5002, 'Fallen tree branch in park');
-INSERT OR IGNORE INTO AssetType (AssetType, Description) VALUES (1, 'Hydrant'), (2, 'Valve');
+-- Asset type keys start at 2: the inspection lookup takes 1 as "already applied".
+INSERT OR IGNORE INTO AssetType (AssetType, Description) VALUES (2, 'Hydrant'), (3, 'Valve');
 INSERT OR IGNORE INTO AssetInspectionType (InspectionTypeKey, InspectionType, AssetTypeKey, Description) VALUES
-    (1, 'HYD-ANNUAL', 1, 'Annual hydrant inspection'), (2, 'HYD-FLOW', 1, 'Hydrant flow test'),
-    (3, 'VLV-EXER', 2, 'Valve exercise'), (4, 'VLV-ANNUAL', 2, 'Annual valve inspection');
+    (1, 'HYD-ANNUAL', 2, 'Annual hydrant inspection'), (2, 'HYD-FLOW', 2, 'Hydrant flow test'),
+    (3, 'VLV-EXER', 3, 'Valve exercise'), (4, 'VLV-ANNUAL', 3, 'Annual valve inspection');
 INSERT OR IGNORE INTO AssetInspection (AssetInspectionKey, InspectionNumber, InspectionType, AssetTypeKey) VALUES
-    (1, 1, 'HYD-ANNUAL', 1), (2, 2, 'VLV-EXER', 2), (3, 12, 'HYD-FLOW', 1);
+    (1, 1, 'HYD-ANNUAL', 2), (2, 2, 'VLV-EXER', 3), (3, 12, 'HYD-FLOW', 2);
