@@ -73,6 +73,26 @@ namespace Welririx.Tests
         }
 
         [Fact]
+        public void ItemsCoverEveryRowWhenTheyAreMoreThanAPage()
+        {
+            // 56 rows, more than a page of the data layer (50).
+            DateTime first = new DateTime(2027, 2, 1), last = new DateTime(2027, 2, 28);
+            for (DateTime day = first; day <= last; day = day.AddDays(1))
+            {
+                m_Db.AddLeave("E100", day, day, 8, "VAC");
+                m_Db.AddLeave("E200", day, day, 8, "SICK");
+            }
+
+            var summary = new SummaryCalendarItemCollection(first, last);
+            m_Calendar.GetSummaryCalendarItems(summary, new[] { "E100", "E200" }, false, false);
+            var detail = new DetailCalendarItemCollection(first, last);
+            m_Calendar.GetDetailCalendarItems(detail, new[] { "E100", "E200" }, false, false);
+
+            Assert.Equal(28, summary.Count(i => i.Text == "2 on leave"));
+            Assert.Equal(56, detail.Count);
+        }
+
+        [Fact]
         public void NoEmployeesGiveNoItems()
         {
             m_Db.AddLeave("E100", new DateTime(2026, 12, 3), new DateTime(2026, 12, 3), 8, "VAC");

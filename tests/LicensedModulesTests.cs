@@ -53,7 +53,7 @@ namespace Welririx.Tests
                 .Set("ebWorkOrderHoursWorked", "3").Set("ebWorkOrderPayType", "REG").Post("AddWorkOrderLaborUsage", "ebWorkOrderButtonAddSelected");
             Assert.Equal("The task does not belong to the activity of the work order.", b.Message("ebTask"));
             Assert.Empty(m_Site.Query("SELECT CostKey FROM LaborCost"));
-            b.Set("ebTask", "MOW").Post("AddWorkOrderLaborUsage", "ebWorkOrderButtonAddSelected");
+            b.Set("ebTask", "MOW").Set("ebWorkOrderHTMLComments", "end<start <b>late</b>").Post("AddWorkOrderLaborUsage", "ebWorkOrderButtonAddSelected");
             Assert.Equal("E100", b.Value("ebEmployeeID"));
             string key = m_Site.Query("SELECT CostKey FROM LaborCost").Single();
 
@@ -62,7 +62,7 @@ namespace Welririx.Tests
             dialog.Set("ebWorkOrderHoursWorked", "4").Set("ebTask", "CUT").Post("UpdateWorkOrderLaborUsage", "button1");
             Assert.Equal("The task does not belong to the activity of the work order.", dialog.Message("ebTask"));
             dialog.Set("ebTask", "TRIM").Post("UpdateWorkOrderLaborUsage", "button1").Done(b);
-            Assert.Equal(new[] { "4 TRIM" }, m_Site.Query("SELECT l.HoursWorked, t.Code FROM LaborCost l JOIN TaskDefinition t ON t.TaskDefinitionKey = l.TaskKey"));
+            Assert.Equal(new[] { "4 TRIM end<start <b>late</b>" }, m_Site.Query("SELECT l.HoursWorked, t.Code, l.Comments FROM LaborCost l JOIN TaskDefinition t ON t.TaskDefinitionKey = l.TaskKey"));
 
             b.Post("DeleteWorkOrderRecord", "gdWorkOrderLaborUsage", "", key);
             Assert.Empty(m_Site.Query("SELECT CostKey FROM LaborCost"));

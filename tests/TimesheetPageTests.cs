@@ -219,6 +219,18 @@ namespace Welririx.Tests
         }
 
         [Fact]
+        public void EmptiedCodeInTheEditDialogRemovesThePart()
+        {
+            Browser b = Dates(Open(), "2048-01-01", "2048-12-31").Tab("tpEmployeeLeave").Set("ebEmployeeLeaveJobClassification", "LAB");
+            AddLeave(b, "E200", "2048-03-01", "2048-03-01", "8");
+            string key = b.Rows("gdEmployeeLeaveLaborUsage").Single()[0];
+            Assert.Equal(new[] { "2" }, m_Site.Query("SELECT JobClassificationKey FROM EmployeeLeave WHERE CostKey = @p0", key));
+            b.Post("EditEmployeeLeaveLaborUsage", "gdEmployeeLeaveLaborUsage", key).Dialog()
+                .Set("ebEmployeeLeaveJobClassification", "").Post("UpdateEmployeeLeaveLaborUsage", "btnUpdate");
+            Assert.Equal(new[] { "" }, m_Site.Query("SELECT JobClassificationKey FROM EmployeeLeave WHERE CostKey = @p0", key));
+        }
+
+        [Fact]
         public void J7_DeleteLeaveFromSummaryAndFromItsTab()
         {
             Browser b = Dates(Open(), "2038-01-01", "2038-01-31");
@@ -275,13 +287,19 @@ namespace Welririx.Tests
         }
 
         [Fact]
-        public void J16_ClearEmptiesTheSearchAndTheAddForms()
+        public void J16_ClearEmptiesTheSearchTheAddFormsAndTheGrids()
         {
-            Browser b = Open();
+            Browser b = AddLeave(Open(), "E100", "2042-02-01", "2042-02-01", "3");
+            Search(b.Tab("tpSummary"), "E100", "2042-01-01", "2042-12-31");
             b.Tab("tpEmployeeLeave").Set("ebEmployeeLeaveEmployeeID", "E100").Set("ebEmployeeLeaveLeaveHours", "3");
-            Search(b, "E100", "2042-01-01", "2042-12-31").Post("OnClear", "btnClear");
+            Search(b, "E100", "2042-01-01", "2042-12-31");
+            Assert.Single(b.Rows("gdEmployeeLeaveLaborUsageSummary"));
+            Assert.Single(b.Rows("gdEmployeeLeaveLaborUsage"));
+            b.Post("OnClear", "btnClear");
             foreach (string id in new[] { "ebEmployeeID", "ebChargeDateFrom", "ebEmployeeLeaveEmployeeID", "ebEmployeeLeaveLeaveHours" })
                 Assert.Equal("", b.Value(id));
+            Assert.Empty(b.Rows("gdEmployeeLeaveLaborUsageSummary"));
+            Assert.Empty(b.Rows("gdEmployeeLeaveLaborUsage"));
         }
     }
 }

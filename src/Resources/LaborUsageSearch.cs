@@ -64,10 +64,11 @@ namespace Welririx.Resources
 
 		/// <summary>
 		/// Selects through the data layer: builds the schema from the given common IDs (the first
-		/// generates it, the rest are added), then runs Select_AsSingleTable.
+		/// generates it, the rest are added), then runs Select_AsSingleTable: one page, or every
+		/// row when allRows.
 		/// </summary>
 		internal static Result Select(ApplicationUser user, string family, string[] schemaPaths,
-			DBOperativeCollection select, DBOperativeCollection where, ref DataSetPager ds)
+			DBOperativeCollection select, DBOperativeCollection where, ref DataSetPager ds, bool allRows = false)
 		{
 			Result r = Result.Success;
 			IDataProvider provider = (user ?? new ApplicationUser()).GetProvider();
@@ -82,7 +83,7 @@ namespace Welririx.Resources
 			if (r.IsSuccess)
 				r = oDataSource.Init(cSchema, provider);
 			if (r.IsSuccess)
-				r = oDataSource.Select_AsSingleTable(select, where, null, ref ds);
+				r = oDataSource.Select_AsSingleTable(select, where, null, ref ds, allRows);
 			return r;
 		}
 

@@ -288,7 +288,8 @@ namespace Welririx.Core.Business
             return r;
         }
 
-        /// <summary>Looks each part up by its ID when it has one; an unknown ID is an error.</summary>
+        /// <summary>Looks each part up by its ID; an empty ID leaves the part empty (key 0, saved
+        /// as NULL); an unknown ID is an error.</summary>
         private Result ResolveParts()
         {
             foreach (KeyValuePair<Component, string> part in StoredParts())
@@ -296,7 +297,11 @@ namespace Welririx.Core.Business
                 Component c = part.Key;
                 if (string.IsNullOrEmpty(c.IDProperty)) continue;
                 object id = c.GetProperty(c.IDProperty);
-                if (IsEmptyValue(id)) continue;
+                if (IsEmptyValue(id))
+                {
+                    c.SetKey(0);
+                    continue;
+                }
                 Result pr = c.LoadByID();
                 if (!pr.IsSuccess || pr.IsNoDataFound)
                     return Result.Error("Unknown " + c.GetType().Name + " '" + Converter.CastToString(id) + "'");

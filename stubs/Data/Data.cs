@@ -246,9 +246,10 @@ namespace Welririx.Core.Data
             return Result.Success;
         }
 
-        /// <summary>Selects one page of rows: columns named by alias else common ID, ordered by
-        /// orderBy (else the first column).</summary>
-        public Result Select_AsSingleTable(DBOperativeCollection select, DBOperativeCollection where, DBOperativeCollection orderBy, ref DataSetPager ds)
+        /// <summary>Selects one page of rows (every row when allRows, as a collection's Load
+        /// needs): columns named by alias else common ID, ordered by orderBy (else the first
+        /// column).</summary>
+        public Result Select_AsSingleTable(DBOperativeCollection select, DBOperativeCollection where, DBOperativeCollection orderBy, ref DataSetPager ds, bool allRows = false)
         {
             Result r = Result.Success;
             if (m_Schema == null) return Result.Error("The data source is not initialised");
@@ -296,8 +297,8 @@ namespace Welririx.Core.Data
             sql.Append(" FROM ").Append(m_Schema.FromClause());
             if (whereSql.Length > 0) sql.Append(" WHERE ").Append(whereSql);
             sql.Append(" ORDER BY ").Append(string.Join(", ", orders.ToArray()));
-            int pageSize = PageSize;
-            sql.Append(" LIMIT ").Append(pageSize + 1);
+            int pageSize = allRows ? int.MaxValue : PageSize;
+            if (!allRows) sql.Append(" LIMIT ").Append(pageSize + 1);
 
             List<object[]> rows;
             try

@@ -74,7 +74,7 @@ namespace Welririx.AssetManagement
             oColSelect.Add(new IDOperativeByCommonID(m_Family, "AssetType.AssetType"));
             oColSelect.Add(new IDOperativeByCommonID(m_Family, "AssetType.Description"));
             DataSetPager ds = null;
-            r = LaborUsageSearch.Select(User, m_Family, new string[] { "AssetType" }, oColSelect, new DBOperativeCollection(), ref ds);
+            r = LaborUsageSearch.Select(User, m_Family, new string[] { "AssetType" }, oColSelect, new DBOperativeCollection(), ref ds, true);
             if (r.IsSuccess && ds != null && ds.Tables.Count > 0)
             {
                 foreach (System.Data.DataRow row in ds.Tables[0].Rows)

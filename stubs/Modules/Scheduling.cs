@@ -131,7 +131,7 @@ namespace Welririx.ResourcesManager.Scheduling
             oColSelect.Add(new IDOperativeByCommonID(m_Family, "EmployeeSchedule.EmployeeOther"));
             DataSetPager ds = null;
             r = LaborUsageSearch.Select(User, m_Family, new string[] { "EmployeeSchedule.Employee" }, oColSelect,
-                wheres ?? new DBOperativeCollection(), ref ds);
+                wheres ?? new DBOperativeCollection(), ref ds, true);
             if (!r.IsSuccess || ds == null || ds.Tables.Count == 0)
                 return r;
 

@@ -172,6 +172,7 @@ namespace Welririx.UI.Web
         internal Result CallInitialLoad() { return InitialLoad(); }
         internal Result CallRetrieveStateSettings() { return RetrieveStateSettings(); }
         internal void CallSaveStateSettings(bool final) { SaveStateSettings(final); }
+        internal void CallCleanUpStateSettings() { CleanUpStateSettings(); }
 
         /// <summary>True when the applet's view is on the page of this request.</summary>
         internal bool IsOnCurrentPage
@@ -519,7 +520,7 @@ namespace Welririx.UI.Web
             return (Result)Invoke(any, ConvertArgs(any, args));
         }
 
-        /// <summary>Empties every EditBox and resets every DropDownBox of the view.</summary>
+        /// <summary>Empties every EditBox and Grid and resets every DropDownBox of the view.</summary>
         public Result DefaultClearRule()
         {
             foreach (Control c in ScopeControls())
@@ -528,6 +529,7 @@ namespace Welririx.UI.Web
                 DropDownBox dd = c as DropDownBox;
                 if (eb != null) eb.Text = "";
                 else if (dd != null && dd.Items.Count > 0) dd.SelectedIndex = 0;
+                else if (c is Grid) ((Grid)c).AddData(null);
             }
             return Result.Success;
         }
@@ -657,15 +659,16 @@ namespace Welririx.Search
             return r;
         }
 
-        /// <summary>Empties the search boxes and the asset type choice.</summary>
+        /// <summary>Empties the search boxes, the asset type choice and the result grid.</summary>
         public virtual Result ClearForm()
         {
             foreach (Control c in ScopeControls())
             {
                 EditBox eb = c as EditBox;
                 AssetControl ac = c as AssetControl;
-                if (eb != null && !string.IsNullOrEmpty(eb.SearchField)) eb.Text = "";
+                if (eb != null) eb.Text = "";
                 if (ac != null) ac.AssetTypeValue = 0;
+                if (c is Grid) ((Grid)c).AddData(null);
             }
             return Result.Success;
         }

@@ -48,8 +48,11 @@ namespace Welririx.UI.Web
             if (Session != null) Session[m_Prefix + applet.VContext.InstanceId] = applet;
         }
 
+        /// <summary>Lets an instance go, after its CleanUpStateSettings.</summary>
         public static void Remove(string id)
         {
+            VisualApplet applet = Get(id);
+            if (applet != null) applet.CallCleanUpStateSettings();
             if (Session != null && id != null) Session.Remove(m_Prefix + id);
         }
 
