@@ -5,23 +5,23 @@
 <!DOCTYPE html>
 <html>
 <head runat="server">
-  <title>Employee Timesheet</title>
+    <title>Employee Timesheet</title>
 </head>
 <body>
 <form id="form1" runat="server">
 <wx:NavigationBar ID="NavigationBar1" runat="server" Text="Employee Timesheet" />
 <wx:GroupBox ID="GroupBox1" runat="server" Text="Search">
-  <table>
-    <tr><td>Employee ID</td><td><wx:EditBox ID="ebEmployeeID" runat="server" /></td></tr>
-    <tr><td>Department</td><td><wx:EditBox ID="ebDepartment" runat="server" /></td></tr>
-    <tr><td>Section</td><td><wx:EditBox ID="ebSection" runat="server" /></td></tr>
-    <tr><td>Charge date from</td><td><wx:EditBox ID="ebChargeDateFrom" runat="server" /></td></tr>
-    <tr><td>Charge date to</td><td><wx:EditBox ID="ebChargeDateTo" runat="server" /></td></tr>
-  </table>
-  <div>
-    <wx:Button ID="button1" runat="server" Text="Search" Handler="PerformSearchWithClear" />
-    <wx:Button ID="btnClear" runat="server" Text="Clear" Handler="OnClear" />
-  </div>
+    <table>
+        <tr><td>Employee ID</td><td><wx:EditBox ID="ebEmployeeID" runat="server" /></td></tr>
+        <tr><td>Department</td><td><wx:EditBox ID="ebDepartment" runat="server" /></td></tr>
+        <tr><td>Section</td><td><wx:EditBox ID="ebSection" runat="server" /></td></tr>
+        <tr><td>Charge date from</td><td><wx:EditBox ID="ebChargeDateFrom" runat="server" /></td></tr>
+        <tr><td>Charge date to</td><td><wx:EditBox ID="ebChargeDateTo" runat="server" /></td></tr>
+    </table>
+    <div>
+        <wx:Button ID="button1" runat="server" Text="Search" Handler="PerformSearchWithClear" />
+        <wx:Button ID="btnClear" runat="server" Text="Clear" Handler="OnClear" />
+    </div>
 </wx:GroupBox>
 <wx:TabPane ID="tpEmployeeTimesheet" runat="server" SelectHandler="OnSelectTabPage"><wx:TabPage ID="tpSummary" runat="server" Text="Summary"
     Moniker="Welririx.Resources.EmployeeTimesheetApplet"

@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace Welririx.Core
 {
-    public enum ResultSeverity { Information = 0, Warning = 1, Error = 2 }
+    public enum ResultSeverity { Information = 0, Error = 2 }
 
     /// <summary>
     /// Outcome of an operation. Adding two results keeps the worse one; a success that found no
@@ -111,6 +111,5 @@ namespace Welririx.Core.Business
     {
         public static readonly string StringDefault = "";
         public static readonly DateTime DateTimeDefault = new DateTime(1, 1, 1);
-        public static readonly int IntDefault = 0;
     }
 }

@@ -138,7 +138,6 @@ namespace Welririx.Core.Security
     [Serializable]
     public class ApplicationUser
     {
-        public string UserID { get; set; }
         public bool HasPurchasedServerLicense(string module) { return false; }
         /// <summary>The application's SQLite database.</summary>
         public IDataProvider GetProvider() { return SqliteProvider.Shared; }

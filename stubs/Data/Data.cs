@@ -9,8 +9,7 @@ namespace Welririx.Core.Data
 {
     public enum ComparisonOperator
     {
-        EqualTo, Equals, NotEqualTo, GreaterThan, GreaterThanEqualTo, GreaterThanEquals,
-        LessThan, LessThanEqualTo, LessThanEquals, Like, LikeTo, In, IsNull
+        EqualTo, Equals, GreaterThanEqualTo, GreaterThanEquals, LessThanEqualTo, LessThanEquals, Like, LikeTo, In, IsNull
     }
 
     public enum Concatinator { And, Or }
@@ -463,11 +462,8 @@ namespace Welririx.Core.Data
                     }
                     op = "=";
                     break;
-                case ComparisonOperator.NotEqualTo: op = "<>"; break;
-                case ComparisonOperator.GreaterThan: op = ">"; break;
                 case ComparisonOperator.GreaterThanEqualTo:
                 case ComparisonOperator.GreaterThanEquals: op = ">="; break;
-                case ComparisonOperator.LessThan: op = "<"; break;
                 case ComparisonOperator.LessThanEqualTo:
                 case ComparisonOperator.LessThanEquals: op = "<="; break;
                 case ComparisonOperator.Like:
@@ -475,7 +471,6 @@ namespace Welririx.Core.Data
                 default: op = "="; break;
             }
             if (isNull && op == "=") { sql = expr + " IS NULL"; return r; }
-            if (isNull && op == "<>") { sql = expr + " IS NOT NULL"; return r; }
             sql = expr + " " + op + " @p" + values.Count;
             values.Add(value);
             return r;

@@ -135,9 +135,6 @@ namespace Welririx.Core.Data
 
         #region Transactions
 
-        /// <summary>True while this thread has a transaction open.</summary>
-        public bool InTransaction { get { return t_Transaction != null; } }
-
         /// <summary>Opens the thread's transaction, or nests in the open one.</summary>
         public Result BeginTransaction(string name)
         {

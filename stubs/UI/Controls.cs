@@ -388,10 +388,9 @@ namespace Welririx.UI.Web.Controls
 
     public class DropDownItem : IComparable
     {
-        public DropDownItem(string text, string value, string tag) { Text = text; Value = value; Tag = tag; }
+        public DropDownItem(string text, string value, string tag) { Text = text; Value = value; }
         public string Text { get; private set; }
         public string Value { get; private set; }
-        public string Tag { get; private set; }
         public int CompareTo(object other) { return string.Compare(Text, ((DropDownItem)other).Text, StringComparison.CurrentCulture); }
     }
 

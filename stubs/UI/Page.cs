@@ -62,9 +62,9 @@ namespace Welririx.UI.Web
             get
             {
                 HttpSessionState s = Session;
-                if (s == null) return new ApplicationUser { UserID = "user" };
+                if (s == null) return new ApplicationUser();
                 ApplicationUser u = s["wx.user"] as ApplicationUser;
-                if (u == null) { u = new ApplicationUser { UserID = "user" }; s["wx.user"] = u; }
+                if (u == null) { u = new ApplicationUser(); s["wx.user"] = u; }
                 return u;
             }
         }
