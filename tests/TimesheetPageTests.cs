@@ -241,9 +241,10 @@ namespace Welririx.Tests
             b.Post("DeleteEmployeeLeaveRecord", "gdEmployeeLeaveLaborUsage", "", keys[0]);
             Assert.Equal(new[] { "2", "3" }, Column(b, "gdEmployeeLeaveLaborUsage", 5));
             b.Tab("tpSummary");
-            Search(b, "E200", "2038-01-01", "2038-01-31");
+            Assert.Equal("5", Search(b, "E200", "2038-01-01", "2038-01-31").Value("ebTotalHours"));
             b.Post("DeleteEmployeeLeaveLaborUsage", "gdEmployeeLeaveLaborUsageSummary", "", keys[1]);
             Assert.Equal(new[] { "3" }, Column(b, "gdEmployeeLeaveLaborUsageSummary", 5));
+            Assert.Equal("3", b.Value("ebTotalHours"));
         }
 
         [Fact]

@@ -618,8 +618,8 @@ namespace Welririx.Resources
                             }
                         }
 
-                        // The total is recalculated only after a full Summary search. The
-                        // single-category branch below leaves ebTotalHours unchanged.
+                        // The total is recalculated after a full Summary search, and after the
+                        // single-category branch below.
                         if (r.IsSuccess)
                         {
                             r = SetTotalHours();
@@ -678,6 +678,10 @@ namespace Welririx.Resources
                                 break;
                             default:
                                 break;
+                        }
+                        if (r.IsSuccess)
+                        {
+                            r = SetTotalHours();
                         }
                     }
                     break;
