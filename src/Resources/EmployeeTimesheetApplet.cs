@@ -617,13 +617,6 @@ namespace Welririx.Resources
                                 SaveStateValue(m_Boolean_RefreshAssetInspectinLaborCostGrid, true);
                             }
                         }
-
-                        // The total is recalculated after a full Summary search, and after the
-                        // single-category branch below.
-                        if (r.IsSuccess)
-                        {
-                            r = SetTotalHours();
-                        }
                     }
                     else
                     {
@@ -679,10 +672,13 @@ namespace Welririx.Resources
                             default:
                                 break;
                         }
-                        if (r.IsSuccess)
-                        {
-                            r = SetTotalHours();
-                        }
+                    }
+
+                    // The total is recalculated after a full Summary search and after a
+                    // single-category search.
+                    if (r.IsSuccess)
+                    {
+                        r = SetTotalHours();
                     }
                     break;
             }
