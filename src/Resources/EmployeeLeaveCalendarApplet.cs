@@ -135,7 +135,7 @@ namespace Welririx.Resources
 
         /// <summary>
         /// Returns one detail item per leave or other-absence schedule. The returned Result is
-        /// always Success, whatever the load returned.
+        /// the schedule load's.
         /// </summary>
         public Result GetDetailCalendarItems(IDetailCalendarItemCollection oItems, string[] oEmployeeIds, bool showCompleted, bool showUnassigned)
         {
@@ -210,7 +210,7 @@ namespace Welririx.Resources
                     }
                 }
             }
-            return Result.Success;
+            return res;
         }
 
         public override Result InitView()

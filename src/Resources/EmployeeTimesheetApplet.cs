@@ -1695,9 +1695,7 @@ namespace Welririx.Resources
             if (m_HasCustomerServiceLicense)
             {
                 ILaborInspectionCost oLabourCost = NewComponent(m_Moniker_ServiceRequestLaborCost) as ILaborInspectionCost;
-                // The Result of this search is not kept, so this method always returns success and
-                // a failed search shows up only as a null dataset.
-                oLabourCost.SearchServiceRequestLaborUsage(sEmployeeID, sDepartment, sSection, dtChargeDateFrom, dtChargeDateTo, ref ds);
+                r = oLabourCost.SearchServiceRequestLaborUsage(sEmployeeID, sDepartment, sSection, dtChargeDateFrom, dtChargeDateTo, ref ds);
             }
             return r;
         }
