@@ -99,12 +99,12 @@ namespace Welririx.Resources
         private const string m_Grid_ServiceRequest = "gdServiceRequestLaborUsage";
         private const string m_Grid_EmployeeLeave = "gdEmployeeLeaveLaborUsage";
         private const string m_Grid_EmployeeOther = "gdEmployeeOtherLaborUsage";
-        private const string m_Grid_AssetInspectinLaborCost = "gdAssetInspectionLaborCost";
+        private const string m_Grid_AssetInspectionLaborCost = "gdAssetInspectionLaborCost";
         private const string m_Grid_WorkOrderSummary = "gdWorkOrderLaborUsageSummary";
         private const string m_Grid_ServiceRequestSummary = "gdServiceRequestLaborUsageSummary";
         private const string m_Grid_EmployeeLeaveSummary = "gdEmployeeLeaveLaborUsageSummary";
         private const string m_Grid_EmployeeOtherSummary = "gdEmployeeOtherLaborUsageSummary";
-        private const string m_Grid_AssetInspectinLaborCostSummary = "gdAssetInspectionLaborCostSummary";
+        private const string m_Grid_AssetInspectionLaborCostSummary = "gdAssetInspectionLaborCostSummary";
 
         //===========================================
 		private const String m_CurrentPage = "CurrentPage"; 
@@ -116,7 +116,7 @@ namespace Welririx.Resources
         private const String m_DataSet_ServiceRequest = "ServiceRequestDataSet";
         private const String m_DataSet_EmployeeLeave = "EmployeeLeaveDataSet";
         private const String m_DataSet_EmployeeOther = "EmployeeOtherDataSet";
-        private const String m_DataSet_AssetInspectinLaborCost = "AssetInspectinLaborCostDataSet";
+        private const String m_DataSet_AssetInspectionLaborCost = "AssetInspectinLaborCostDataSet";
 
         //Booleans
         //===========================================
@@ -124,12 +124,12 @@ namespace Welririx.Resources
         private const String m_Boolean_RefreshServiceRequestGrid = "RefreshServiceRequestGrid";
         private const String m_Boolean_RefreshEmployeeLeaveGrid = "RefreshEmployeeLeaveGrid";
         private const String m_Boolean_RefreshEmployeeOtherGrid = "RefreshEmployeeOtherGrid";
-        private const String m_Boolean_RefreshAssetInspectinLaborCostGrid = "RefreshAssetInspectinLaborCostGrid";
+        private const String m_Boolean_RefreshAssetInspectionLaborCostGrid = "RefreshAssetInspectinLaborCostGrid";
         private const String m_Boolean_RefreshWorkOrderSummaryGrid = "RefreshWorkOrderSummaryGrid";
         private const String m_Boolean_RefreshServiceRequestSummaryGrid = "RefreshServiceRequestSummaryGrid";
         private const String m_Boolean_RefreshEmployeeLeaveSummaryGrid = "RefreshEmployeeLeaveSummaryGrid";
         private const String m_Boolean_RefreshEmployeeOtherSummaryGrid = "RefreshEmployeeOtherSummaryGrid";
-        private const String m_Boolean_RefreshAssetInspectinLaborCostSummaryGrid = "RefreshAssetInspectinLaborCostSummaryGrid";
+        private const String m_Boolean_RefreshAssetInspectionLaborCostSummaryGrid = "RefreshAssetInspectinLaborCostSummaryGrid";
 
         //===========================================
         //
@@ -238,17 +238,17 @@ namespace Welririx.Resources
             ClearStateValue(m_DataSet_ServiceRequest);
             ClearStateValue(m_DataSet_EmployeeLeave);
             ClearStateValue(m_DataSet_EmployeeOther);
-            ClearStateValue(m_DataSet_AssetInspectinLaborCost);
+            ClearStateValue(m_DataSet_AssetInspectionLaborCost);
             ClearStateValue(m_Boolean_RefreshWorkOrderGrid);
             ClearStateValue(m_Boolean_RefreshServiceRequestGrid);
             ClearStateValue(m_Boolean_RefreshEmployeeLeaveGrid);
             ClearStateValue(m_Boolean_RefreshEmployeeOtherGrid);
-            ClearStateValue(m_Boolean_RefreshAssetInspectinLaborCostGrid);
+            ClearStateValue(m_Boolean_RefreshAssetInspectionLaborCostGrid);
             ClearStateValue(m_Boolean_RefreshWorkOrderSummaryGrid);
             ClearStateValue(m_Boolean_RefreshServiceRequestSummaryGrid);
             ClearStateValue(m_Boolean_RefreshEmployeeLeaveSummaryGrid);
             ClearStateValue(m_Boolean_RefreshEmployeeOtherSummaryGrid);
-            ClearStateValue(m_Boolean_RefreshAssetInspectinLaborCostSummaryGrid);
+            ClearStateValue(m_Boolean_RefreshAssetInspectionLaborCostSummaryGrid);
             ClearStateValue(m_Boolean_HasCSLicense);
             ClearStateValue(m_Boolean_HasWMLicense);
             ClearStateValue(m_Boolean_HasAMLicense);
@@ -290,12 +290,12 @@ namespace Welririx.Resources
             SaveStateValue(m_Boolean_RefreshServiceRequestGrid, false);
             SaveStateValue(m_Boolean_RefreshEmployeeLeaveGrid, false);
             SaveStateValue(m_Boolean_RefreshEmployeeOtherGrid, false);
-            SaveStateValue(m_Boolean_RefreshAssetInspectinLaborCostGrid, false);
+            SaveStateValue(m_Boolean_RefreshAssetInspectionLaborCostGrid, false);
             SaveStateValue(m_Boolean_RefreshWorkOrderSummaryGrid, false);
             SaveStateValue(m_Boolean_RefreshServiceRequestSummaryGrid, false);
             SaveStateValue(m_Boolean_RefreshEmployeeLeaveSummaryGrid, false);
             SaveStateValue(m_Boolean_RefreshEmployeeOtherSummaryGrid, false);
-            SaveStateValue(m_Boolean_RefreshAssetInspectinLaborCostSummaryGrid, false);
+            SaveStateValue(m_Boolean_RefreshAssetInspectionLaborCostSummaryGrid, false);
 
             r = base.SetViewPage(PageUrl, false);
             return r;
@@ -359,7 +359,7 @@ namespace Welririx.Resources
                                         }
                                         if (!m_HasAssetManagementLicense)
                                         {
-                                            Grid gdTemp = FindControl(m_Grid_AssetInspectinLaborCostSummary) as Grid;
+                                            Grid gdTemp = FindControl(m_Grid_AssetInspectionLaborCostSummary) as Grid;
                                             if (gdTemp != null)
                                             {
                                                 gdTemp.Parent.Controls.Remove(gdTemp);
@@ -548,9 +548,9 @@ namespace Welririx.Resources
                     r = SearchAssetInspectionLaborCost(strEmployeeID, strDepartment, strSection, dtChargeDateFrom, dtChargeDateTo, out ds);
                     if (r.IsSuccess && ds != null)
                     {
-                        r = LoadDataToGrid(ds, m_Grid_AssetInspectinLaborCost);
-                        SaveStateValue(m_DataSet_AssetInspectinLaborCost, ds);
-                        SaveStateValue(m_Boolean_RefreshAssetInspectinLaborCostSummaryGrid, true);
+                        r = LoadDataToGrid(ds, m_Grid_AssetInspectionLaborCost);
+                        SaveStateValue(m_DataSet_AssetInspectionLaborCost, ds);
+                        SaveStateValue(m_Boolean_RefreshAssetInspectionLaborCostSummaryGrid, true);
                     }
                     break;
                 // Searches run from the Summary tab work the other way round: they set the refresh
@@ -612,9 +612,9 @@ namespace Welririx.Resources
                             r = SearchAssetInspectionLaborCost(strEmployeeID, strDepartment, strSection, dtChargeDateFrom, dtChargeDateTo, out ds);
                             if (r.IsSuccess && ds != null)
                             {
-                                r = LoadDataToGrid(ds, m_Grid_AssetInspectinLaborCostSummary);
-                                SaveStateValue(m_DataSet_AssetInspectinLaborCost, ds);
-                                SaveStateValue(m_Boolean_RefreshAssetInspectinLaborCostGrid, true);
+                                r = LoadDataToGrid(ds, m_Grid_AssetInspectionLaborCostSummary);
+                                SaveStateValue(m_DataSet_AssetInspectionLaborCost, ds);
+                                SaveStateValue(m_Boolean_RefreshAssetInspectionLaborCostGrid, true);
                             }
                         }
                     }
@@ -664,9 +664,9 @@ namespace Welririx.Resources
                                 r = SearchAssetInspectionLaborCost(strEmployeeID, strDepartment, strSection, dtChargeDateFrom, dtChargeDateTo, out ds);
                                 if (r.IsSuccess && ds != null)
                                 {
-                                    r = LoadDataToGrid(ds, m_Grid_AssetInspectinLaborCostSummary);
-                                    SaveStateValue(m_DataSet_AssetInspectinLaborCost, ds);
-                                    SaveStateValue(m_Boolean_RefreshAssetInspectinLaborCostGrid, true);
+                                    r = LoadDataToGrid(ds, m_Grid_AssetInspectionLaborCostSummary);
+                                    SaveStateValue(m_DataSet_AssetInspectionLaborCost, ds);
+                                    SaveStateValue(m_Boolean_RefreshAssetInspectionLaborCostGrid, true);
                                 }
                                 break;
                             default:
@@ -727,9 +727,9 @@ namespace Welririx.Resources
 
             if (m_HasAssetManagementLicense)
             {
-                if (GetStateValue(m_DataSet_AssetInspectinLaborCost) != null)
+                if (GetStateValue(m_DataSet_AssetInspectionLaborCost) != null)
                 {
-                    loDS = GetStateValue(m_DataSet_AssetInspectinLaborCost) as DataSetPager;
+                    loDS = GetStateValue(m_DataSet_AssetInspectionLaborCost) as DataSetPager;
                     totalHours += GetSumHours(loDS, "AssetManagement", m_AssetInspectionLaborCost + ".HoursWorked");
                 }
             }
@@ -794,12 +794,12 @@ namespace Welririx.Resources
             bRefreshServiceRequestGrid = (bool)GetStateValue(m_Boolean_RefreshServiceRequestGrid);
             bRefreshEmployeeLeaveGrid = (bool)GetStateValue(m_Boolean_RefreshEmployeeLeaveGrid);
             bRefreshEmployeeOtherGrid = (bool)GetStateValue(m_Boolean_RefreshEmployeeOtherGrid);
-            bRefreshAssetInspectionLaborCostGrid = (bool)GetStateValue(m_Boolean_RefreshAssetInspectinLaborCostGrid);
+            bRefreshAssetInspectionLaborCostGrid = (bool)GetStateValue(m_Boolean_RefreshAssetInspectionLaborCostGrid);
             bRefreshWorkOrderSummaryGrid = (bool)GetStateValue(m_Boolean_RefreshWorkOrderSummaryGrid);
             bRefreshServiceRequestSummaryGrid = (bool)GetStateValue(m_Boolean_RefreshServiceRequestSummaryGrid);
             bRefreshEmployeeLeaveSummaryGrid = (bool)GetStateValue(m_Boolean_RefreshEmployeeLeaveSummaryGrid);
             bRefreshEmployeeOtherSummaryGrid = (bool)GetStateValue(m_Boolean_RefreshEmployeeOtherSummaryGrid);
-            bRefreshAssetInspectionLaborCostSummaryGrid = (bool)GetStateValue(m_Boolean_RefreshAssetInspectinLaborCostSummaryGrid);
+            bRefreshAssetInspectionLaborCostSummaryGrid = (bool)GetStateValue(m_Boolean_RefreshAssetInspectionLaborCostSummaryGrid);
             String selectedtab = oInput[0] as String;
             // Stored first, so a search run after this call targets the newly selected tab.
             SaveStateValue(m_CurrentTabPage, selectedtab);
@@ -867,13 +867,13 @@ namespace Welririx.Resources
 
                     if (m_HasAssetManagementLicense)
                     {
-                        if (GetStateValue(m_DataSet_AssetInspectinLaborCost) != null)
+                        if (GetStateValue(m_DataSet_AssetInspectionLaborCost) != null)
                         {
                             if (bRefreshAssetInspectionLaborCostSummaryGrid)
                             {
-                                oDSP = GetStateValue(m_DataSet_AssetInspectinLaborCost) as DataSetPager;
-                                r += LoadDataToGrid(oDSP, m_Grid_AssetInspectinLaborCostSummary);
-                                SaveStateValue(m_Boolean_RefreshAssetInspectinLaborCostSummaryGrid, false);
+                                oDSP = GetStateValue(m_DataSet_AssetInspectionLaborCost) as DataSetPager;
+                                r += LoadDataToGrid(oDSP, m_Grid_AssetInspectionLaborCostSummary);
+                                SaveStateValue(m_Boolean_RefreshAssetInspectionLaborCostSummaryGrid, false);
                                 bSetTotalHours = true;
                             }
                         }
@@ -1085,13 +1085,13 @@ namespace Welririx.Resources
                             r += DisableEmployeeLeaveControl();
                             r += DisableEmployeeOtherControl();
                             r += EnableAssetInspectionLaborCostControl();
-                            if (GetStateValue(m_DataSet_AssetInspectinLaborCost) != null)
+                            if (GetStateValue(m_DataSet_AssetInspectionLaborCost) != null)
                             {
                                 if (bRefreshAssetInspectionLaborCostGrid)
                                 {
-                                    oDSP = GetStateValue(m_DataSet_AssetInspectinLaborCost) as DataSetPager;
-                                    r += LoadDataToGrid(oDSP, m_Grid_AssetInspectinLaborCost);
-                                    SaveStateValue(m_Boolean_RefreshAssetInspectinLaborCostGrid,false);
+                                    oDSP = GetStateValue(m_DataSet_AssetInspectionLaborCost) as DataSetPager;
+                                    r += LoadDataToGrid(oDSP, m_Grid_AssetInspectionLaborCost);
+                                    SaveStateValue(m_Boolean_RefreshAssetInspectionLaborCostGrid,false);
                                 }
                             }
                         }
@@ -1257,12 +1257,12 @@ namespace Welririx.Resources
                             // end. For example, a start at midnight on the 1st and an end at
                             // midnight on the 16th give 16 days, which is over 15 and asks for
                             // confirmation. An end on the 15th gives 15 days and saves at once.
-                            TimeSpan result9 = iltLaborCost.ChargeDateTimeEnd.AddDays(1) - iltLaborCost.ChargeDateTime;
-                            if (result9.Days > 15)
+                            TimeSpan tsDays = iltLaborCost.ChargeDateTimeEnd.AddDays(1) - iltLaborCost.ChargeDateTime;
+                            if (tsDays.Days > 15)
                             {
                                 // The message box calls back into OnConfirmWorkOrderUsageDays, so
                                 // the save continues on a later request and not in this call.
-                                String strMsgTemp = base.LoadLocalString("WarningNumberDays", result9.Days.ToString());
+                                String strMsgTemp = base.LoadLocalString("WarningNumberDays", tsDays.Days.ToString());
                                 r = base.OpenMessageBox(strMsgTemp, OnConfirmWorkOrderUsageDays, CmdShowMessageBox.MessageBoxButton.YesNo);
                             }
                             else
@@ -1561,8 +1561,8 @@ namespace Welririx.Resources
             {
                 //receive parameters
                 GridState gds = (GridState)parameters[0];
-                string iWorkOrderNumber = Converter.CastToString(gds.SelectedRows[0].Cells[0].Value);
-                r += SetControlValueContaining("ebWorkOrderNumber", iWorkOrderNumber);
+                string sWorkOrderNumber = Converter.CastToString(gds.SelectedRows[0].Cells[0].Value);
+                r += SetControlValueContaining("ebWorkOrderNumber", sWorkOrderNumber);
             }
             return r;
         }
@@ -1591,8 +1591,8 @@ namespace Welririx.Resources
                 // lookup returned one.
                 if (gds.SelectedKey != null)
                 {
-                    string sTempString = gds.SelectedKey.ToString();
-                    SetControlValueContaining("ebServiceRequestNumber", sTempString);
+                    string sServiceRequestNumber = gds.SelectedKey.ToString();
+                    SetControlValueContaining("ebServiceRequestNumber", sServiceRequestNumber);
                 }
             }
             return r;
@@ -1625,7 +1625,7 @@ namespace Welririx.Resources
         {
             Result r = Result.Success;
             int iWorkOrderNumber = Converter.CastToInt(GetControlValueContaining("ebWorkOrderNumber"));
-            int iParentDefKery = 0;
+            int iParentDefKey = 0;
             IWorkOrder oTempWO = NewComponent("Welririx.WorkManagement.WorkOrder") as IWorkOrder;
             if (oTempWO != null)
             {
@@ -1633,14 +1633,14 @@ namespace Welririx.Resources
                 r += oTempWO.Load();
                 if (r.IsSuccess && !r.IsNoDataFound)
                 {
-                    iParentDefKery = oTempWO.Activity.ActivityDefinitionKey;
+                    iParentDefKey = oTempWO.Activity.ActivityDefinitionKey;
                 }
             }
-            if (iParentDefKery > 1)
+            if (iParentDefKey > 1)
             {
-                r += base.CallChildApplet("Welririx.WorkManagement.TaskMilestonePopupApplet", new EventDelegate(TaskPopupClosed), iParentDefKery);
+                r += base.CallChildApplet("Welririx.WorkManagement.TaskMilestonePopupApplet", new EventDelegate(TaskPopupClosed), iParentDefKey);
             }
-            else if (iParentDefKery == 1)
+            else if (iParentDefKey == 1)
             {
                 string sTemp = "EmployeeTimesheetApplet_NoActivity";
                 r += ServerApplication.Strings.LoadLocalString(ref sTemp, sTemp);
@@ -1668,8 +1668,8 @@ namespace Welririx.Resources
                 //receive parameters
                 GridState gds = (GridState)parameters[0];
                 // Column 1 of the selected row is what goes into the task box.
-                string iWorkOrderNumber = Converter.CastToString(gds.SelectedRows[0].Cells[1].Value);
-                r += SetControlValueContaining("ebTask", iWorkOrderNumber);
+                string sTask = Converter.CastToString(gds.SelectedRows[0].Cells[1].Value);
+                r += SetControlValueContaining("ebTask", sTask);
             }
             return r;
         }
@@ -1711,14 +1711,14 @@ namespace Welririx.Resources
 
                 if (r.IsSuccess && r.Severity == ResultSeverity.Information)
                 {
-                    ILaborInspectionCost iltVistInspectionCost = CompList.GetByID(m_ServiceRequestLaborCost) as ILaborInspectionCost;
-                    if (iltVistInspectionCost != null)
+                    ILaborInspectionCost iltVisitInspectionCost = CompList.GetByID(m_ServiceRequestLaborCost) as ILaborInspectionCost;
+                    if (iltVisitInspectionCost != null)
                     {
                         /*Validate Charge Date Range*/
-                        DateTime ChDteThru = iltVistInspectionCost.ChargeDateTimeEnd;
+                        DateTime ChDteThru = iltVisitInspectionCost.ChargeDateTimeEnd;
                         // Service request rows use ChargeDateTimeStart where the other categories
                         // use ChargeDateTime.
-                        if (ChDteThru.CompareTo(NullDefault.DateTimeDefault) != 0 && iltVistInspectionCost.ChargeDateTimeEnd < iltVistInspectionCost.ChargeDateTimeStart)
+                        if (ChDteThru.CompareTo(NullDefault.DateTimeDefault) != 0 && iltVisitInspectionCost.ChargeDateTimeEnd < iltVisitInspectionCost.ChargeDateTimeStart)
                         {
                             String strMsgTemp = "";
                             r += ServerApplication.Strings.LoadLocalString(ref strMsgTemp, "EmployeeTimesheetApplet_ChargeToGTChargeFrom");
@@ -1727,10 +1727,10 @@ namespace Welririx.Resources
                         }
                         else
                         {
-                            TimeSpan result9 = iltVistInspectionCost.ChargeDateTimeEnd.AddDays(1) - iltVistInspectionCost.ChargeDateTimeStart;
-                            if (result9.Days > 15)
+                            TimeSpan tsDays = iltVisitInspectionCost.ChargeDateTimeEnd.AddDays(1) - iltVisitInspectionCost.ChargeDateTimeStart;
+                            if (tsDays.Days > 15)
                             {
-                                String strMsgTemp = base.LoadLocalString("WarningNumberDays", result9.Days.ToString());
+                                String strMsgTemp = base.LoadLocalString("WarningNumberDays", tsDays.Days.ToString());
                                 r = base.OpenMessageBox(strMsgTemp, OnConfirmServiceRequestUsageDays, CmdShowMessageBox.MessageBoxButton.YesNo);
                             }
                             else
@@ -1968,10 +1968,10 @@ namespace Welririx.Resources
                 {
                     oPayTypebTemp.Required = true;
                 }
-                EditBox oWorkOrderNumberebTemp = FindControl("ebServiceRequestNumber") as EditBox;
-                if (oWorkOrderNumberebTemp != null)
+                EditBox oServiceRequestNumberebTemp = FindControl("ebServiceRequestNumber") as EditBox;
+                if (oServiceRequestNumberebTemp != null)
                 {
-                    oWorkOrderNumberebTemp.Required = true;
+                    oServiceRequestNumberebTemp.Required = true;
                 }
             }
             return r;
@@ -2030,10 +2030,10 @@ namespace Welririx.Resources
                         {
                             // The same inclusive day count, measured on the leave dates; more than
                             // 15 days asks for confirmation.
-                            TimeSpan result9 = iltEmployeeLeave.LeaveDateTimeEnd.AddDays(1) - iltEmployeeLeave.LeaveDateTime;
-                            if (result9.Days > 15)
+                            TimeSpan tsDays = iltEmployeeLeave.LeaveDateTimeEnd.AddDays(1) - iltEmployeeLeave.LeaveDateTime;
+                            if (tsDays.Days > 15)
                             {
-                                String strMsgTemp = base.LoadLocalString("WarningNumberDays", result9.Days.ToString());
+                                String strMsgTemp = base.LoadLocalString("WarningNumberDays", tsDays.Days.ToString());
                                 r = base.OpenMessageBox(strMsgTemp, OnConfirmAddEmployeeLeaveDays, CmdShowMessageBox.MessageBoxButton.YesNo);
                             }
                             else
@@ -2320,10 +2320,10 @@ namespace Welririx.Resources
                         }
                         else
                         {
-                            TimeSpan result9 = iltEmployeeOther.ChargeDateTimeEnd.AddDays(1) - iltEmployeeOther.ChargeDateTime;
-                            if (result9.Days > 15)
+                            TimeSpan tsDays = iltEmployeeOther.ChargeDateTimeEnd.AddDays(1) - iltEmployeeOther.ChargeDateTime;
+                            if (tsDays.Days > 15)
                             {
-                                String strMsgTemp = base.LoadLocalString("WarningNumberDays", result9.Days.ToString());
+                                String strMsgTemp = base.LoadLocalString("WarningNumberDays", tsDays.Days.ToString());
                                 r = base.OpenMessageBox(strMsgTemp, OnConfirmAddEmployeeOtherDays, CmdShowMessageBox.MessageBoxButton.YesNo);
                             }
                             else
@@ -2541,7 +2541,7 @@ namespace Welririx.Resources
             EditBox oChargeDateFromebTemp = FindControl("ebEmployeeOtherChargeDateFrom") as EditBox;
             EditBox oWorkHoursebTemp = FindControl("ebEmployeeOtherWorkHours") as EditBox;
             EditBox oPayTypebTemp = FindControl("ebEmployeeOtherPayType") as EditBox;
-            EditBox oMatTrdFlgebTemp = FindControl("ebLaborType") as EditBox;
+            EditBox oLaborTypeebTemp = FindControl("ebLaborType") as EditBox;
             if (oEmployeeIDebTemp != null)
             {
                 oEmployeeIDebTemp.Required = true;
@@ -2558,9 +2558,9 @@ namespace Welririx.Resources
             {
                 oPayTypebTemp.Required = true;
             }
-            if (oMatTrdFlgebTemp != null)
+            if (oLaborTypeebTemp != null)
             {
-                oMatTrdFlgebTemp.Required = true;
+                oLaborTypeebTemp.Required = true;
             }
             return r;
         }
@@ -2745,10 +2745,10 @@ namespace Welririx.Resources
                         }
                         else
                         {
-                            int iInpectionTypeKey = Converter.CastToInt(GetControlValueContaining("ddbCompType"));
+                            int iAssetTypeKey = Converter.CastToInt(GetControlValueContaining("ddbCompType"));
                             // A dropdown value that is not a number, including "Blank", converts
                             // to 0 here and is rejected.
-                            if (iInpectionTypeKey == 0)
+                            if (iAssetTypeKey == 0)
                             {
                                 string strCntrlMsg = "A valid Asset Type must be selected";
                                 string strCntrlID = base.GetDecoratedName("ddbCompType");
@@ -2756,10 +2756,10 @@ namespace Welririx.Resources
                             }
                             else
                             {
-                                TimeSpan result9 = oAssetInspectionLaborCost.ChargeDateTimeEnd.AddDays(1) - oAssetInspectionLaborCost.ChargeDateTime;
-                                if (result9.Days > 15)
+                                TimeSpan tsDays = oAssetInspectionLaborCost.ChargeDateTimeEnd.AddDays(1) - oAssetInspectionLaborCost.ChargeDateTime;
+                                if (tsDays.Days > 15)
                                 {
-                                    String strMsgTemp = base.LoadLocalString("WarningNumberDays", result9.Days.ToString());
+                                    String strMsgTemp = base.LoadLocalString("WarningNumberDays", tsDays.Days.ToString());
                                     r = base.OpenMessageBox(strMsgTemp, OnConfirmAssetInspectionUsageDays, CmdShowMessageBox.MessageBoxButton.YesNo);
                                 }
                                 else
@@ -2972,7 +2972,7 @@ namespace Welririx.Resources
         public Result DeleteAssetInspectionLaborCost()
         {
             Result r = Result.Success;
-            GridState gds = GetControlValueContaining(m_Grid_AssetInspectinLaborCostSummary) as GridState;
+            GridState gds = GetControlValueContaining(m_Grid_AssetInspectionLaborCostSummary) as GridState;
             if (gds != null)
             {
                 IAssetInspectionLaborCost oAssetInspectionLaborCost = NewComponent(m_Moniker_AssetInspectionLaborCost, base.CurrentUser) as IAssetInspectionLaborCost;
@@ -2995,7 +2995,7 @@ namespace Welririx.Resources
         public Result DeleteAssetInspectionLaborCostRecord()
         {
             Result r = Result.Success;
-            GridState gds = GetControlValueContaining(m_Grid_AssetInspectinLaborCost) as GridState;
+            GridState gds = GetControlValueContaining(m_Grid_AssetInspectionLaborCost) as GridState;
             if (gds != null && gds.DeletedKeys.Count > 0)
             {
                 IAssetInspectionLaborCost oAssetInspectionLaborCost = NewComponent(m_Moniker_AssetInspectionLaborCost, base.CurrentUser) as IAssetInspectionLaborCost;
@@ -3116,31 +3116,31 @@ namespace Welririx.Resources
                 GridState gds = (GridState)parameters[0];
                 if (gds.SelectedRows.Count > 0)
                 {
-                    // The lookup row gives the text to show in cell 0, the inspection type history
-                    // value in cell 1 and the asset type key in cell 2.
-                    string sInspType = gds.SelectedRows[0].Cells[0].Value.ToString();
-                    string sInspTypeHstry = gds.SelectedRows[0].Cells[1].Value.ToString();
-                    int iInspTypeKey = Converter.CastToInt(gds.SelectedRows[0].Cells[2].Value.ToString());
+                    // The lookup row gives the inspection number to show in cell 0, the inspection
+                    // type in cell 1 and the asset type key in cell 2.
+                    string sInspectionNumber = gds.SelectedRows[0].Cells[0].Value.ToString();
+                    string sInspectionType = gds.SelectedRows[0].Cells[1].Value.ToString();
+                    int iAssetTypeKey = Converter.CastToInt(gds.SelectedRows[0].Cells[2].Value.ToString());
                     string strTableMoniker = NullDefault.StringDefault;
                     int iInspectionTypeKey = 0;
 
                     // The asset type key decides which inspection-type table to read; if no table
                     // moniker is found the inspection type key stays 0.
-                    strTableMoniker = BaseClassUtil.GetAssetInspectionTypeTableMoniker(iInspTypeKey, "s");
+                    strTableMoniker = BaseClassUtil.GetAssetInspectionTypeTableMoniker(iAssetTypeKey, "s");
                     if (strTableMoniker != NullDefault.StringDefault)
                     {
-                        IComponent iInspectinTypeList = NewComponent(strTableMoniker, base.CurrentUser);
-                        iInspectinTypeList.SetProperty("InspectionType", sInspTypeHstry);
-                        r += iInspectinTypeList.LoadByID();
+                        IComponent iInspectionTypeList = NewComponent(strTableMoniker, base.CurrentUser);
+                        iInspectionTypeList.SetProperty("InspectionType", sInspectionType);
+                        r += iInspectionTypeList.LoadByID();
                         if (r.IsSuccess && !r.IsNoDataFound)
                         {
-                            iInspectionTypeKey = (int)iInspectinTypeList.GetProperty("InspectionTypeKey");
+                            iInspectionTypeKey = (int)iInspectionTypeList.GetProperty("InspectionTypeKey");
                         }
                     }
                     IAssetInspectionLaborCost oAssetInspectionLaborCost = CompList.GetByID(m_AssetInspectionLaborCost) as IAssetInspectionLaborCost;
                     oAssetInspectionLaborCost.InspectionType = iInspectionTypeKey;
-                    oAssetInspectionLaborCost.AssetType.AssetType = iInspTypeKey;
-                    r += SetControlValueContaining(base.VContext.SourceID, sInspType);
+                    oAssetInspectionLaborCost.AssetType.AssetType = iAssetTypeKey;
+                    r += SetControlValueContaining(base.VContext.SourceID, sInspectionNumber);
                 }
             }
             return r;
@@ -3275,22 +3275,22 @@ namespace Welririx.Resources
             IAssetTypeCollection oAssetTypeCollections = NewComponent("Welririx.AssetManagement.AssetTypeCollection") as IAssetTypeCollection;
             if (oAssetTypeCollections != null)
             {
-                DropDownBox temoCompTypeControl = FindControl("ddbCompType") as DropDownBox;
-                if (temoCompTypeControl != null)
+                DropDownBox oCompTypeControl = FindControl("ddbCompType") as DropDownBox;
+                if (oCompTypeControl != null)
                 {
                     r = oAssetTypeCollections.Load();
                     DropDownItem oAssetTypeItemBlank = new DropDownItem(" ", "Blank", "");
-                    temoCompTypeControl.AddItem(oAssetTypeItemBlank);
+                    oCompTypeControl.AddItem(oAssetTypeItemBlank);
                     foreach (IAssetType iAssetTypes in oAssetTypeCollections)
                     {
                         if (iAssetTypes.HasPurchasedLicenseFamily())
                         {
                             DropDownItem oAssetTypeItem = new DropDownItem(iAssetTypes.Description, iAssetTypes.AssetType.ToString(), "");
-                            temoCompTypeControl.AddItem(oAssetTypeItem);
+                            oCompTypeControl.AddItem(oAssetTypeItem);
                         }
                     }
-                    temoCompTypeControl.Items.Sort();
-                    temoCompTypeControl.SelectedIndex = 0;
+                    oCompTypeControl.Items.Sort();
+                    oCompTypeControl.SelectedIndex = 0;
                 }
             }
             return r;
@@ -3301,11 +3301,11 @@ namespace Welririx.Resources
             Result r = Result.Success;
             // Only a positive key is copied to the component; choosing the blank entry leaves the
             // previous asset type in place.
-            int asset_inspection_type = Converter.CastToInt(GetControlValueContaining("ddbCompType"));
-            if (asset_inspection_type > 0)
+            int iAssetTypeKey = Converter.CastToInt(GetControlValueContaining("ddbCompType"));
+            if (iAssetTypeKey > 0)
             {
                 IAssetInspectionLaborCost oAssetInspected = CompList.GetByID(m_AssetInspectionLaborCost) as IAssetInspectionLaborCost;
-                oAssetInspected.AssetType.AssetType = asset_inspection_type;
+                oAssetInspected.AssetType.AssetType = iAssetTypeKey;
             }
             return r;
         }
@@ -3421,8 +3421,8 @@ namespace Welririx.Resources
                 GridState gds = (GridState)parameters[0];
                 if (gds.SelectedRows.Count > 0)
                 {
-                    string iJobCodeVal = gds.SelectedRows[0].Cells[0].Value.ToString();
-                    r += SetControlValueContaining(base.VContext.SourceID, iJobCodeVal);
+                    string sJobCode = gds.SelectedRows[0].Cells[0].Value.ToString();
+                    r += SetControlValueContaining(base.VContext.SourceID, sJobCode);
                 }
             }
             return r;
