@@ -136,7 +136,7 @@ namespace Welririx.Resources
                         (EditBox)this.FindControl("SearchEdit_ebInspectionNumber");
                 if (ebInspectionNumber != null)
                 {
-                    ((TextBox)ebInspectionNumber).Text = Converter.CastToString(oInspectionNumber);
+                    ebInspectionNumber.Text = Converter.CastToString(oInspectionNumber);
                 }
             }
             // The base load runs after the controls are seeded, so it sees the prefilled values.
@@ -170,16 +170,16 @@ namespace Welririx.Resources
             }
             // The incoming wheres and substitute arguments are ignored; only the criteria built
             // here are passed to the base.
-            DBOperativeCollection ocTest = new DBOperativeCollection();
-            int m_InspectionNumber = Converter.CastToInt(GetControlValContaining("SearchEdit_ebInspectionNumber"));
+            DBOperativeCollection ocCriteria = new DBOperativeCollection();
+            int iInspectionNumber = Converter.CastToInt(GetControlValContaining("SearchEdit_ebInspectionNumber"));
             // Only numbers above 0 add a filter, as in InitialLoad, so 0 searches with no
             // inspection-number criterion.
-            if (m_InspectionNumber > 0)
+            if (iInspectionNumber > 0)
             {
-                ocTest.Add(new IDOperativeByCommonID("AssetManagement",
-                    "AssetInspection.InspectionNumber", ComparisonOperator.Like, m_InspectionNumber));
+                ocCriteria.Add(new IDOperativeByCommonID("AssetManagement",
+                    "AssetInspection.InspectionNumber", ComparisonOperator.Like, iInspectionNumber));
             }
-            res += base.PerformSearch(ocTest, false);
+            res += base.PerformSearch(ocCriteria, false);
             
             return res;
         }

@@ -35,7 +35,7 @@ namespace Welririx.Resources
         public Result GetSummaryCalendarItems(ISummaryCalendarItemCollection oItems, string[] oEmployeeIds, bool showCompleted, bool showUnassigned)
         {
             Result res = Result.Success;
-            string str = "EmployeeMonthDisplay_Leave"; 	
+            string sDisplay = "EmployeeMonthDisplay_Leave"; 	
             
             if (oEmployeeIds.Length > 0)
             {
@@ -84,11 +84,11 @@ namespace Welririx.Resources
                         }
                         if (count > 0)
                         {
-                            str = "EmployeeMonthDisplay_Leave";
+                            sDisplay = "EmployeeMonthDisplay_Leave";
                             // The count is passed as the format argument. For example, 3 schedules
                             // on one day give the formatted "_Leave" text with 3.
-                            LoadLocalString(ref str, str, new string[] { count.ToString() });
-                            oItems.Add(new SummaryCalendarItem(dt, str));
+                            LoadLocalString(ref sDisplay, sDisplay, new string[] { count.ToString() });
+                            oItems.Add(new SummaryCalendarItem(dt, sDisplay));
                         }
                     }
                 }
@@ -121,9 +121,9 @@ namespace Welririx.Resources
                             }
                             if (count > 0)
                             {
-                                str = "EmployeeMonthDisplay_Other";
-                                LoadLocalString(ref str, str, new string[] { count.ToString() });
-                                oItems.Add(new SummaryCalendarItem(dt, str));
+                                sDisplay = "EmployeeMonthDisplay_Other";
+                                LoadLocalString(ref sDisplay, sDisplay, new string[] { count.ToString() });
+                                oItems.Add(new SummaryCalendarItem(dt, sDisplay));
                             }
                         }
                     }
@@ -140,8 +140,8 @@ namespace Welririx.Resources
         public Result GetDetailCalendarItems(IDetailCalendarItemCollection oItems, string[] oEmployeeIds, bool showCompleted, bool showUnassigned)
         {
             Result res = Result.Success;
-            string str = "EmployeeDailyType";
-            string str2 = "EmployeeDailyDesc";
+            string sType = "EmployeeDailyType";
+            string sDescription = "EmployeeDailyDesc";
 
             if (oEmployeeIds.Length > 0)
             {
@@ -184,26 +184,26 @@ namespace Welririx.Resources
                             // Schedules whose source is neither leave nor other produce no item.
                             if (es.Source == (ScheduleSource.__Leave))
                             {
-                                str = "EmployeeDailyType_Leave";
-                                LoadLocalString(ref str, str, new string[] { });
-                                str2 = "EmployeeDailyDesc_Leave";
+                                sType = "EmployeeDailyType_Leave";
+                                LoadLocalString(ref sType, sType, new string[] { });
+                                sDescription = "EmployeeDailyDesc_Leave";
                                 // Reads the leave-type code from the schedule's leave record for
                                 // the description.
-                                LoadLocalString(ref str2, str2, new string[] { es.EmployeeLeave.LeaveType.Code });
+                                LoadLocalString(ref sDescription, sDescription, new string[] { es.EmployeeLeave.LeaveType.Code });
 
                                 dci = new DetailCalendarItem("", es.ScheduledStartDateTime, es.ScheduledCompletionDateTime,
-                                    str, es.Employee.EmployeeID, str2);
+                                    sType, es.Employee.EmployeeID, sDescription);
                                 oItems.Add(dci);
                             }
                             else if (es.Source == (ScheduleSource.__Other))
                             {
-                                str = "EmployeeDailyType_Other";
-                                LoadLocalString(ref str, str, new string[] { });
+                                sType = "EmployeeDailyType_Other";
+                                LoadLocalString(ref sType, sType, new string[] { });
                                 // The labour-type code is used directly, with no localized
                                 // description.
-                                str2 = es.EmployeeOther.LaborType.Code;
+                                sDescription = es.EmployeeOther.LaborType.Code;
                                 dci = new DetailCalendarItem("", es.ScheduledStartDateTime, es.ScheduledCompletionDateTime,
-                                    str, es.Employee.EmployeeID, str2);
+                                    sType, es.Employee.EmployeeID, sDescription);
                                 oItems.Add(dci);
                             }
                         }
