@@ -74,10 +74,9 @@ namespace Welririx.Resources
                         int count = 0;
                         foreach (IEmployeeSchedule es in oEmployeeSchedules)
                         {
-                            DateTime dt2 = es.ScheduledStartDateTime;
                             // A schedule is counted on the day it starts, even when it runs across
                             // several days.
-                            if (dt2.Date == dt.Date)
+                            if (es.ScheduledStartDateTime.Date == dt.Date)
                             {
                                 count++;
                             }
@@ -113,8 +112,7 @@ namespace Welririx.Resources
                             int count = 0;
                             foreach (IEmployeeSchedule es in oEmployeeSchedules)
                             {
-                                DateTime dt2 = es.ScheduledStartDateTime;
-                                if (dt2.Date == dt.Date)
+                                if (es.ScheduledStartDateTime.Date == dt.Date)
                                 {
                                     count++;
                                 }

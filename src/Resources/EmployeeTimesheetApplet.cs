@@ -492,12 +492,9 @@ namespace Welririx.Resources
             {
                 dtChargeDateTo = NullDefault.DateTimeDefault;
             }
-            // new DateTime(1, 1, 1) is treated as the empty date; SearchAssetInspectionLaborCost
-            // uses the same value to leave a date filter out.
-            DateTime dtYear1AD = new DateTime(1, 1, 1);
             // A To date entered without a time is pushed to 23:59:59 of that day, so records
             // charged during that day still match. The empty date is left alone.
-            if ((dtChargeDateTo != dtYear1AD) && (dtChargeDateTo.TimeOfDay == dtYear1AD.TimeOfDay))
+            if ((dtChargeDateTo != NullDefault.DateTimeDefault) && (dtChargeDateTo.TimeOfDay == TimeSpan.Zero))
             {
                 dtChargeDateTo = new DateTime(dtChargeDateTo.Year, dtChargeDateTo.Month, dtChargeDateTo.Day, 23, 59, 59);
             }
@@ -1240,11 +1237,10 @@ namespace Welririx.Resources
                     if (r.IsSuccess && r.Severity == ResultSeverity.Information)
                     {
                         /*Validate Charge Date Range*/
-                        DateTime ChDteThru = iltLaborCost.ChargeDateTimeEnd;
                         // An empty end date (NullDefault.DateTimeDefault) skips the order check.
                         // Otherwise an end before the start puts a message on the From field and
                         // nothing is saved.
-                        if (ChDteThru.CompareTo(NullDefault.DateTimeDefault) != 0 && iltLaborCost.ChargeDateTimeEnd < iltLaborCost.ChargeDateTime)
+                        if (iltLaborCost.ChargeDateTimeEnd.CompareTo(NullDefault.DateTimeDefault) != 0 && iltLaborCost.ChargeDateTimeEnd < iltLaborCost.ChargeDateTime)
                         {
                             String strMsg1Temp = "";
                             r += ServerApplication.Strings.LoadLocalString(ref strMsg1Temp, "EmployeeTimesheetApplet_ChargeToGTChargeFrom");
@@ -1362,8 +1358,7 @@ namespace Welririx.Resources
                     if (r.IsSuccess && r.Severity == ResultSeverity.Information)
                     {
                         /*Validate Charge Date Range*/
-                        DateTime ChDteThru = iltLaborCost.ChargeDateTimeEnd;
-                        if (ChDteThru.CompareTo(NullDefault.DateTimeDefault) != 0 && iltLaborCost.ChargeDateTimeEnd < iltLaborCost.ChargeDateTime)
+                        if (iltLaborCost.ChargeDateTimeEnd.CompareTo(NullDefault.DateTimeDefault) != 0 && iltLaborCost.ChargeDateTimeEnd < iltLaborCost.ChargeDateTime)
                         {
                             String strMsg1Temp = "";
                             r += ServerApplication.Strings.LoadLocalString(ref strMsg1Temp, "EmployeeTimesheetApplet_ChargeToGTChargeFrom");
@@ -1715,10 +1710,9 @@ namespace Welririx.Resources
                     if (iltVisitInspectionCost != null)
                     {
                         /*Validate Charge Date Range*/
-                        DateTime ChDteThru = iltVisitInspectionCost.ChargeDateTimeEnd;
                         // Service request rows use ChargeDateTimeStart where the other categories
                         // use ChargeDateTime.
-                        if (ChDteThru.CompareTo(NullDefault.DateTimeDefault) != 0 && iltVisitInspectionCost.ChargeDateTimeEnd < iltVisitInspectionCost.ChargeDateTimeStart)
+                        if (iltVisitInspectionCost.ChargeDateTimeEnd.CompareTo(NullDefault.DateTimeDefault) != 0 && iltVisitInspectionCost.ChargeDateTimeEnd < iltVisitInspectionCost.ChargeDateTimeStart)
                         {
                             String strMsgTemp = "";
                             r += ServerApplication.Strings.LoadLocalString(ref strMsgTemp, "EmployeeTimesheetApplet_ChargeToGTChargeFrom");
@@ -1816,8 +1810,7 @@ namespace Welririx.Resources
                     if (iltVisitInspectionCost != null)
                     {
                         /*Validate Charge Date Range*/
-                        DateTime ChDteThru = iltVisitInspectionCost.ChargeDateTimeEnd;
-                        if (ChDteThru.CompareTo(NullDefault.DateTimeDefault) != 0 && iltVisitInspectionCost.ChargeDateTimeEnd < iltVisitInspectionCost.ChargeDateTimeStart)
+                        if (iltVisitInspectionCost.ChargeDateTimeEnd.CompareTo(NullDefault.DateTimeDefault) != 0 && iltVisitInspectionCost.ChargeDateTimeEnd < iltVisitInspectionCost.ChargeDateTimeStart)
                         {
                             String strMsg1Temp = "";
                             r += ServerApplication.Strings.LoadLocalString(ref strMsg1Temp, "EmployeeTimesheetApplet_ChargeToGTChargeFrom");
@@ -2018,8 +2011,7 @@ namespace Welririx.Resources
                     if (iltEmployeeLeave != null)
                     {
                         /*Validate Charge Date Range*/
-                        DateTime LvDteThru = iltEmployeeLeave.LeaveDateTimeEnd;
-                        if (LvDteThru.CompareTo(NullDefault.DateTimeDefault) != 0 && iltEmployeeLeave.LeaveDateTimeEnd < iltEmployeeLeave.LeaveDateTime)
+                        if (iltEmployeeLeave.LeaveDateTimeEnd.CompareTo(NullDefault.DateTimeDefault) != 0 && iltEmployeeLeave.LeaveDateTimeEnd < iltEmployeeLeave.LeaveDateTime)
                         {
                             String strMsgTemp = "";
                             r += ServerApplication.Strings.LoadLocalString(ref strMsgTemp, "EmployeeTimesheetApplet_LeaveToGTLeaveFrom");
@@ -2119,8 +2111,7 @@ namespace Welririx.Resources
                     if (iltEmployeeLeave != null)
                     {
                         /*Validate Charge Date Range*/
-                        DateTime LvDteThru = iltEmployeeLeave.LeaveDateTimeEnd;
-                        if (LvDteThru.CompareTo(NullDefault.DateTimeDefault) != 0 && iltEmployeeLeave.LeaveDateTimeEnd < iltEmployeeLeave.LeaveDateTime)
+                        if (iltEmployeeLeave.LeaveDateTimeEnd.CompareTo(NullDefault.DateTimeDefault) != 0 && iltEmployeeLeave.LeaveDateTimeEnd < iltEmployeeLeave.LeaveDateTime)
                         {
                             String strMsg1Temp = "";
                             r += ServerApplication.Strings.LoadLocalString(ref strMsg1Temp, "EmployeeTimesheetApplet_LeaveToGTLeaveFrom");
@@ -2310,8 +2301,7 @@ namespace Welririx.Resources
                     if (iltEmployeeOther != null)
                     {
                         /*Validate Charge Date Range*/
-                        DateTime WkDteThru = iltEmployeeOther.ChargeDateTimeEnd;
-                        if (WkDteThru.CompareTo(NullDefault.DateTimeDefault) != 0 && iltEmployeeOther.ChargeDateTimeEnd < iltEmployeeOther.ChargeDateTime)
+                        if (iltEmployeeOther.ChargeDateTimeEnd.CompareTo(NullDefault.DateTimeDefault) != 0 && iltEmployeeOther.ChargeDateTimeEnd < iltEmployeeOther.ChargeDateTime)
                         {
                             String strMsgTemp = "";
                             r += ServerApplication.Strings.LoadLocalString(ref strMsgTemp, "EmployeeTimesheetApplet_ChargeToGTChargeFrom");
@@ -2409,8 +2399,7 @@ namespace Welririx.Resources
                     //Validate the data in the query
                     if (iltEmployeeOther != null)
                     {
-                        DateTime WkDteThru = iltEmployeeOther.ChargeDateTimeEnd;
-                        if (WkDteThru.CompareTo(NullDefault.DateTimeDefault) != 0 && iltEmployeeOther.ChargeDateTimeEnd < iltEmployeeOther.ChargeDateTime)
+                        if (iltEmployeeOther.ChargeDateTimeEnd.CompareTo(NullDefault.DateTimeDefault) != 0 && iltEmployeeOther.ChargeDateTimeEnd < iltEmployeeOther.ChargeDateTime)
                         {
                             String strMsg1Temp = "";
                             r += ServerApplication.Strings.LoadLocalString(ref strMsg1Temp, "EmployeeTimesheetApplet_ChargeToGTChargeFrom");
@@ -2588,7 +2577,6 @@ namespace Welririx.Resources
             if (m_HasAssetManagementLicense)
             {
                 DataSource oDataSource = new DataSource();
-                System.DateTime DTempty = new System.DateTime(1, 1, 1);
                 Welririx.Core.Data.ComparisonOperator eCompareOp = ComparisonOperator.EqualTo;
                 string sFamily = "AssetManagement";
                 string sComponent = m_AssetInspectionLaborCost;
@@ -2651,14 +2639,14 @@ namespace Welririx.Resources
 
                 // The empty date (year 1) leaves that end of the range unfiltered; an unparsed
                 // date arrives as the empty date too.
-                if (dtChargeDateFrom != DTempty)
+                if (dtChargeDateFrom != NullDefault.DateTimeDefault)
                 {
                     oColWhere.Add(new IDOperativeByCommonID(sFamily, sComponent + ".ChargeDateTime", ComparisonOperator.GreaterThanEqualTo, dtChargeDateFrom));
                 }
 
                 // A row matches the To date when its end is on or before it, or when it has no
                 // end, and in either case its start is on or before the To date.
-                if (dtChargeDateTo != DTempty)
+                if (dtChargeDateTo != NullDefault.DateTimeDefault)
                 {
                     DBOperativeCollection oCol = new DBOperativeCollection();
                     oCol.Add(new IDOperativeByCommonID(sFamily, sComponent + ".ChargeDateTimeEnd", ComparisonOperator.LessThanEqualTo, dtChargeDateTo));
@@ -2723,19 +2711,16 @@ namespace Welririx.Resources
                     if (oAssetInspectionLaborCost != null)
                     {
                         /*Validate Charge Date Range*/
-                        DateTime ChDteThru = oAssetInspectionLaborCost.ChargeDateTimeEnd;
                         // An empty end date is set to the start date when a start exists, so a
                         // single-day entry needs only the From date.
-                        if ( ChDteThru.Date == NullDefault.DateTimeDefault)
+                        if ( oAssetInspectionLaborCost.ChargeDateTimeEnd.Date == NullDefault.DateTimeDefault)
                         {
-                            DateTime tmpChargeDTF = oAssetInspectionLaborCost.ChargeDateTime;
-                            if ( tmpChargeDTF.Date > NullDefault.DateTimeDefault)
+                            if ( oAssetInspectionLaborCost.ChargeDateTime.Date > NullDefault.DateTimeDefault)
                             {
                                 oAssetInspectionLaborCost.ChargeDateTimeEnd = oAssetInspectionLaborCost.ChargeDateTime;
                             }
                         }
-                        DateTime tmpChargeDTT = oAssetInspectionLaborCost.ChargeDateTimeEnd;
-                        if (tmpChargeDTT.CompareTo(NullDefault.DateTimeDefault) != 0 && oAssetInspectionLaborCost.ChargeDateTimeEnd < oAssetInspectionLaborCost.ChargeDateTime)
+                        if (oAssetInspectionLaborCost.ChargeDateTimeEnd.CompareTo(NullDefault.DateTimeDefault) != 0 && oAssetInspectionLaborCost.ChargeDateTimeEnd < oAssetInspectionLaborCost.ChargeDateTime)
                         {
 
                             String strMsgTemp = "";
@@ -2916,8 +2901,7 @@ namespace Welririx.Resources
                     if (oAssetInspectionLaborCost != null)
                     {
                         /*Validate Charge Date Range*/
-                        DateTime ChDteThru = oAssetInspectionLaborCost.ChargeDateTimeEnd;
-                        if (ChDteThru.CompareTo(NullDefault.DateTimeDefault) != 0 && oAssetInspectionLaborCost.ChargeDateTimeEnd < oAssetInspectionLaborCost.ChargeDateTime)
+                        if (oAssetInspectionLaborCost.ChargeDateTimeEnd.CompareTo(NullDefault.DateTimeDefault) != 0 && oAssetInspectionLaborCost.ChargeDateTimeEnd < oAssetInspectionLaborCost.ChargeDateTime)
                         {
                             String strMsg1Temp = "";
                             r += ServerApplication.Strings.LoadLocalString(ref strMsg1Temp, "EmployeeTimesheetApplet_ChargeToGTChargeFrom");
@@ -3181,15 +3165,13 @@ namespace Welririx.Resources
                     }
                     else
                     {
-                        String strMsgInvalidTableTemp = "";
-                        ServerApplication.Strings.LoadLocalString(ref strMsgInvalidTableTemp, null, "EmployeeTimesheetApplet_InvalidResults");
-                        String strMsgInvalidTable = strMsgInvalidTableTemp;
+                        String strMsgInvalidTable = "";
+                        ServerApplication.Strings.LoadLocalString(ref strMsgInvalidTable, null, "EmployeeTimesheetApplet_InvalidResults");
                         r = base.LoadLocalString(ref strMsgInvalidTable, "InvalidResults");
                         if (!r.IsSuccess || r.IsNoDataFound)
                         {
-                            String strMsgNoDataTemp = "";
-                            ServerApplication.Strings.LoadLocalString(ref strMsgNoDataTemp, null, "EmployeeTimesheetApplet_InternationalString");
-                            String strMsgNoData = strMsgNoDataTemp;
+                            String strMsgNoData = "";
+                            ServerApplication.Strings.LoadLocalString(ref strMsgNoData, null, "EmployeeTimesheetApplet_InternationalString");
                             r = base.LoadLocalString(ref strMsgNoData, "StringNotFound");
                             base.OpenMessageBox(strMsgNoData);
                         }
@@ -3201,15 +3183,13 @@ namespace Welririx.Resources
             }
             else
             {
-                String strMsg1Temp = "";
-                ServerApplication.Strings.LoadLocalString(ref strMsg1Temp, null, "EmployeeTimesheetApplet_InvalidDataTable");
-                String strMsg1 = strMsg1Temp;
+                String strMsg1 = "";
+                ServerApplication.Strings.LoadLocalString(ref strMsg1, null, "EmployeeTimesheetApplet_InvalidDataTable");
                 r = base.LoadLocalString(ref strMsg1, "InvalidDataTable");
                 if (!r.IsSuccess || r.IsNoDataFound)
                 {
-                    String strMsgNoDataTempA = "";
-                    ServerApplication.Strings.LoadLocalString(ref strMsgNoDataTempA, null, "EmployeeTimesheetApplet_InternationalStringNotFound");
-                    String strMsgNoDataA = strMsgNoDataTempA;
+                    String strMsgNoDataA = "";
+                    ServerApplication.Strings.LoadLocalString(ref strMsgNoDataA, null, "EmployeeTimesheetApplet_InternationalStringNotFound");
                     r = base.LoadLocalString(ref strMsgNoDataA, "StringNotFoundA");
                     base.OpenMessageBox(strMsgNoDataA);
                 }
@@ -3253,9 +3233,8 @@ namespace Welririx.Resources
         protected Result HandleSessionExpiration()
         {
             Result r = Result.Success;
-            String strMsg1Temp = "";
-            r = ServerApplication.Strings.LoadLocalString(ref strMsg1Temp, null, "EmployeeTimesheetApplet_SessionExpiry");
-            String strMsg = strMsg1Temp;
+            String strMsg = "";
+            r = ServerApplication.Strings.LoadLocalString(ref strMsg, null, "EmployeeTimesheetApplet_SessionExpiry");
             r = OpenMessageBox(strMsg);
             if (r.IsSuccess)
             {
