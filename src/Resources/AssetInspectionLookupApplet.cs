@@ -1,4 +1,3 @@
-using System.Web.UI.WebControls;
 using Welririx.UI.Web.Controls;
 using Welririx.Core;
 using Welririx.Core.Data;
